@@ -1,0 +1,60 @@
+using UnityEngine;
+using PureMVC.Patterns;
+
+public class BottomitemDataProxy : Proxy
+{
+    /// <summary>
+    /// 'new' hides Proxy.NAME. The panel retrieves this proxy by BottomitemDataProxy.NAME.
+    /// </summary>
+    public static new string NAME = "BottomitemDataProxy";
+
+    public BottomitemDataProxy(BottomitemData data) : base(NAME, data)
+    {
+    }
+
+    public BottomitemData Model
+    {
+        get
+        {
+            return Data as BottomitemData;
+        }
+    }
+
+    public override void OnRegister()
+    {
+    }
+
+    /// <summary>
+    /// Each count is the item total for one category and matches the list the panel picks for that
+    /// environment.
+    /// </summary>
+    public int Getarcount()
+    {
+        BottomitemData itemdata = Data as BottomitemData;
+        return itemdata.Getarfreeitems().Count;
+    }
+
+    public int Getproductcount()
+    {
+        BottomitemData itemdata = Data as BottomitemData;
+        return itemdata.Getproductitems().Count;
+    }
+
+    public int Getvrcount()
+    {
+        BottomitemData itemdata = Data as BottomitemData;
+        return itemdata.Getvrproductitems().Count;
+    }
+
+    public int Getenterprisecount()
+    {
+        BottomitemData itemdata = Data as BottomitemData;
+        return itemdata.Getenterpriseitems().Count;
+    }
+
+    public int Gettechniquecount()
+    {
+        BottomitemData itemdata = Data as BottomitemData;
+        return itemdata.Gettechniqueitems().Count;
+    }
+}

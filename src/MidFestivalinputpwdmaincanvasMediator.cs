@@ -1,0 +1,129 @@
+using UnityEngine;
+
+using UnityEngine.Events;
+using PureMVC.Patterns;
+
+
+/// <summary>
+/// Connects the input canvas to the controller. The controller supplies its callbacks through
+/// RegisterViewevent.
+/// </summary>
+public class MidFestivalinputpwdmaincanvasMediator : Mediator
+{
+    public new const string NAME = "MidFestivalinputpwdmaincanvasMediator";
+
+    private UnityAction     inputpwdbtndelegate;
+    private UnityAction     okdelegate;
+    private UnityAction     closegate;
+    private UnityAction     backdelegate;
+
+    private UnityAction<string>     inputenddelegate;       // 输入结束回调
+
+    public MidFestivalinputpwdmaincanvasMediator(MidFestivalinputpwdmaincanvas canvas): base(NAME, canvas)
+    { 
+
+    }
+    
+
+    MidFestivalinputpwdmaincanvas View
+    {
+        get  {   return ViewComponent as MidFestivalinputpwdmaincanvas;   }
+    }
+    
+    /// <summary>
+    /// Routes the view's events into this mediator. Back is not wired here; it goes through
+    /// OnClick_Backbtn.
+    /// </summary>
+    public override void OnRegister()
+    {
+        View.inputpwdbtndelegate   =    InputpwdbtnEvent;
+        View.inputenddelegate      =    GetInputboxstr;
+        View.okdelegate            =    OKbtnEvent;
+        View.closedelegate         =    ClosebtnEvent;
+    }
+
+    private  void   GetInputboxstr(string str)
+    {
+        if(inputenddelegate != null)
+        {
+            inputenddelegate(str);
+        }
+    }
+
+    private void    InputpwdbtnEvent()
+    {
+        // 点击输入口令按钮回调
+        if(inputpwdbtndelegate != null)
+        {
+            inputpwdbtndelegate();
+        }
+    }
+
+    private void   OKbtnEvent()
+    {
+        // 点击确认按钮回调
+        if(okdelegate != null)
+        {
+            okdelegate();
+        }
+    }
+
+    private void   ClosebtnEvent()
+    {
+        // 点击关闭按钮回调
+        if(closegate != null)
+        {
+            closegate();
+        }
+    }
+
+   public void    OnClick_Backbtn()
+   {
+        // 点击回退按钮回调
+        if(backdelegate != null)
+        {
+            backdelegate();
+        }
+      
+   }
+
+    /// <summary>
+    /// The handlers read these fields when an event fires, so this can be called before or after
+    /// registration.
+    /// </summary>
+    public   void   RegisterViewevent(UnityAction inputpwdbtndelegate, UnityAction okdelegate, UnityAction closegate, UnityAction  backdelegate, UnityAction<string> inputenddelegate)
+    {
+        this.inputpwdbtndelegate   =   inputpwdbtndelegate;
+        this.okdelegate            =   okdelegate;
+        this.closegate             =   closegate;
+        this.backdelegate          =   backdelegate;
+        this.inputenddelegate      =   inputenddelegate;
+    }
+
+    /// <summary>
+    /// 输入口令文本框显示与关闭
+    /// </summary>
+    /// <param name="enable"></param>
+    public  void   Showinputboxpanel(bool enable)
+    {
+        View.Showinputboxpanel(enable);
+    }
+
+    /// <summary>
+    /// 下载进度显示与关闭
+    /// </summary>
+    /// <param name="enable"></param>
+    public  void   Showdownloadpanel(bool enable)
+    {
+        View.Showdownloadpanel(enable);
+    }
+
+    /// <summary>
+    /// 设置输入框显示字符，匹配Lost模式
+    /// </summary>
+    /// <param name="str"></param>
+    public  void   Setinputboxstr(string str)
+    {
+        View.Setinputboxstr(str);
+    }
+}

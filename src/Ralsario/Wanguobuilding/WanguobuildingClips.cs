@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace Ralsario.Wanguobuilding
+{
+    /// <summary>
+    /// Sets this scene's audio paths; each override assigns its path before calling the base
+    /// method.
+    /// </summary>
+    public class WanguobuildingClips : SinglePackageSceneClipsBase
+    {
+        public override void Initcontainerclip()
+        {
+            intromp3path = "wanguobuilding\\clips\\wanguobuilding\\introduce\\clipswanguobuildingintroduce";
+            base.Initcontainerclip();
+        }
+
+        public override void Initintroclip()
+        {
+            containermp3path = "wanguobuilding\\clips\\wanguobuilding\\frame\\clipswanguobuildingframe";
+            base.Initintroclip();
+        }
+    }
+}
