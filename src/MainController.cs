@@ -178,6 +178,7 @@ public class MainController : MonoSingleton<MainController> {
         mApp.RegisterMediator(bottomitempanelMediator);
         mApp.RegisterProxy(new BottomitemDataProxy(bottomitenpaneldata));
         mApp.RegisterMediator(introducePanelMediator);
+        mApp.Start();
 
         // Both controllers are started here because ShowIntroduce and the confirm path query them.
         NoMonoSingleton<ConfirmController>.Instance.Start();

@@ -35,7 +35,7 @@ public  class MidFestivalcreatepwdtextcontainer : MidFestivalModelbase
     /// With 25 characters, newlines go at 10 and 21, giving 27. With exactly 20, the second newline
     /// lands at the end.
     /// </summary>
-    public  IEnumerator     Printer(string value, float tt, System.Action  doneAction = null)
+    public  IEnumerator     Printer(string value, float tt = 0.2f, System.Action  doneAction = null)
     {
         int   leng   = value.Length;
 

@@ -86,8 +86,8 @@ namespace Ralsario
         protected SinglePackageUIBase sceneUI;
         protected SinglePackageUIMediatorBase _sceneUIMediator;
         /// <summary>
-        /// The base getter never creates a mediator and returns null, so Start and OnFound depend
-        /// on a subclass override.
+        /// The base getter makes a plain mediator on sceneUI; subclasses may override it with their
+        /// own.
         /// </summary>
         protected virtual SinglePackageUIMediatorBase sceneUIMediator
         {
@@ -95,7 +95,7 @@ namespace Ralsario
             {
                 if (_sceneUIMediator == null)
                 {
-                    _sceneUIMediator = null;
+                    _sceneUIMediator = new SinglePackageUIMediatorBase("SinglePackageUIMediatorBase", sceneUI);
                 }
                 return _sceneUIMediator;
             }

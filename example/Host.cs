@@ -1,0 +1,170 @@
+// The host's input: builds the scenes, runs frames and turns each input line into what the user does.
+using System;
+using System.Globalization;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Host
+{
+    /// <summary>Where the sample server's files are served from (the WWW folder setting).</summary>
+    public static string WebRoot;
+
+    /// <summary>Settings, scenes and prefabs, then the first scene and its first frame.</summary>
+    public static void Start(string scene)
+    {
+        Engine.Reset();
+        string data = Environment.GetEnvironmentVariable("RALSARIO_DATA");
+        if (string.IsNullOrEmpty(data)) data = NewFolder("data");
+        Application.persistentDataPath = data;
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        WebRoot = Environment.GetEnvironmentVariable("RALSARIO_WWW");
+        if (string.IsNullOrEmpty(WebRoot))
+        {
+            WebRoot = NewFolder("www");
+            Serve(Path.Combine(AppContext.BaseDirectory, "server"), WebRoot);
+            Environment.SetEnvironmentVariable("RALSARIO_WWW", WebRoot);
+        }
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("RALSARIO_BMOB")))
+            Environment.SetEnvironmentVariable("RALSARIO_BMOB", NewFolder("bmob"));
+        Scenes.Register();
+        Engine.LoadScene(scene);
+        Engine.Frame();
+    }
+
+    static string NewFolder(string kind)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "ralsario-" + kind + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>Copies the sample server; a folder named *.zip is served as that zip of its files.</summary>
+    static void Serve(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from))
+            File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+        foreach (string dir in Directory.GetDirectories(from))
+        {
+            string target = Path.Combine(to, Path.GetFileName(dir));
+            if (dir.EndsWith(".zip")) ZipFile.CreateFromDirectory(dir, target);
+            else Serve(dir, target);
+        }
+    }
+
+    /// <summary>One input line: what the user does, then one frame.</summary>
+    public static void Do(string line)
+    {
+        string[] w = line.Trim().Split(new[] { ' ' }, 2);
+        string arg = w.Length > 1 ? w[1].Trim() : string.Empty;
+        switch (w[0])
+        {
+            case "click": EventSystem.Click(Get(arg)); break;
+            case "press": EventSystem.Press(Get(arg)); break;
+            case "release": EventSystem.Release(Get(arg)); break;
+            case "type":
+                {
+                    string[] p = arg.Split(new[] { ' ' }, 2);
+                    InputField field = Get(p[0]).GetComponent<InputField>();
+                    field.text = p.Length > 1 ? p[1] : string.Empty;
+                    field.onEndEdit.Invoke(field.text);
+                    break;
+                }
+            case "tap":
+                {
+                    string[] p = arg.Split(' ');
+                    Input.SetMousePosition(new Vector3(Number(p[0]), Number(p[1]), 0));
+                    Input.PressMouse(0);
+                    Engine.Frame();
+                    Input.ReleaseMouse(0);
+                    break;
+                }
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                Engine.Frame();
+                Input.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                break;
+            case "pinch": Pinch(arg.StartsWith("out"), arg.Contains(" ") ? int.Parse(arg.Split(' ')[1]) : 10); break;
+            case "found": Vuforia.VuforiaCamera.Found(arg); break;
+            case "lost": Vuforia.VuforiaCamera.Lost(arg); break;
+            case "network":
+                Application.internetReachability = arg == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+                break;
+            case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), arg); break;
+            case "hear": Hear(arg); break;
+            case "wait": Engine.Wait(Number(arg)); return;
+            case "dump": Console.WriteLine(arg.Length == 0 ? Engine.Dump() : Dump(Get(arg))); return;
+            default: Console.WriteLine("unknown input: " + line); return;
+        }
+        Engine.Frame();
+    }
+
+    static float Number(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>The object at a path, or a clear message when the scene has none.</summary>
+    public static GameObject Get(string path)
+    {
+        GameObject go = Engine.Find(path);
+        if (go == null) throw new ArgumentException("no object at " + path);
+        return go;
+    }
+
+    static string Dump(GameObject go)
+    {
+        string s = go.name + (go.activeInHierarchy ? "" : " (inactive)");
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            s += "\n  " + c.GetType().Name;
+            if (c is Image && ((Image)c).sprite != null) s += " sprite=" + ((Image)c).sprite.name;
+            if (c is Text) s += " text=" + ((Text)c).text;
+        }
+        foreach (Transform t in go.transform) s += "\n  child " + t.name + (t.gameObject.activeSelf ? "" : " (inactive)");
+        return s;
+    }
+
+    /// <summary>Two fingers moving apart (out) or together (in) over some frames.</summary>
+    static void Pinch(bool apart, int frames)
+    {
+        Vector2 c = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        for (int i = 0; i <= frames; i++)
+        {
+            float d = apart ? 100 + 10 * i : 300 - 10 * i;
+            TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
+            Input.SetTouches(
+                new Touch { fingerId = 0, position = c - new Vector2(d / 2, 0), phase = phase },
+                new Touch { fingerId = 1, position = c + new Vector2(d / 2, 0), phase = phase });
+            Engine.Frame();
+        }
+        Input.SetTouches();
+    }
+
+    /// <summary>What the microphone "hears": the speech service's answer for the next request.</summary>
+    static void Hear(string words)
+    {
+        string dir = Path.Combine(WebRoot, "vop.baidu.com");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "server_api"),
+            "{\"err_no\":\"0\",\"err_msg\":\"success.\",\"sn\":\"1\",\"result\":[\"" + words + "\"]}");
+    }
+
+    /// <summary>Sets a serialized field, as the scene file would.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        Type t = target.GetType();
+        FieldInfo f = null;
+        while (f == null && t != null)
+        {
+            f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            t = t.BaseType;
+        }
+        f.SetValue(target, value);
+    }
+}

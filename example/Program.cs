@@ -1,0 +1,23 @@
+// The Unity player's part: starts a scene of the app and feeds it the user's input, a line each.
+using System;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        if (args.Length == 0)
+        {
+            Console.WriteLine("usage: dotnet run --project example -- <scene>   (input lines on standard input)");
+            return 1;
+        }
+        Host.Start(args[0]);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            Host.Do(line);
+        }
+        return 0;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 产品体验按钮
+/// </summary>
+public class Producttrybtn : MainbtnsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 滑动箭头
+/// </summary>
+public class Smallarrowbtn : MainbtnsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// UI资源管理
+/// </summary>
+public class UIManager : ResourcemanagerBase<UIManager>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// VR自由体验按钮
+/// </summary>
+public class Vrfreebtn : MainbtnsBase
+{
+}
