@@ -17,6 +17,8 @@ public static class Host
     public static void Start(string scene)
     {
         Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        Input.SetTouches();
         string data = Environment.GetEnvironmentVariable("RALSARIO_DATA");
         if (string.IsNullOrEmpty(data)) data = NewFolder("data");
         Application.persistentDataPath = data;
@@ -122,7 +124,7 @@ public static class Host
         string s = go.name + (go.activeInHierarchy ? "" : " (inactive)");
         foreach (Component c in go.GetComponents<Component>())
         {
-            s += "\n  " + c.GetType().Name;
+            s += "\n  " + c.GetType().Name + (c is Behaviour && !((Behaviour)c).enabled ? " (disabled)" : "");
             if (c is Image && ((Image)c).sprite != null) s += " sprite=" + ((Image)c).sprite.name;
             if (c is Text) s += " text=" + ((Text)c).text;
         }

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class ConfirmController : NoMonoSingleton<ConfirmController>
 {
-    private const string confirmurl = "http://www.appserver.example/web/appab/ralsario/confirm/";
     private const string prefskey = "confirmedpackages";
 
     /// <summary>
@@ -18,11 +17,6 @@ public class ConfirmController : NoMonoSingleton<ConfirmController>
     /// 本地已确认的包
     /// </summary>
     private List<string> confirmedpackages = new List<string>();
-
-    /// <summary>
-    /// 正在进行的服务器确认
-    /// </summary>
-    private Dictionary<string, WWW> requests = new Dictionary<string, WWW>();
 
     /// <summary>
     /// 读取本地的确认记录
@@ -51,23 +45,11 @@ public class ConfirmController : NoMonoSingleton<ConfirmController>
     }
 
     /// <summary>
-    /// 向服务器询问本设备是否已确认该包. 第一次调用发出请求, 之后的调用读取结果;
-    /// 未答复或者拒绝都返回false. 确认成功才写入本地记录.
+    /// 向确认服务器询问本设备是否已确认该包; 确认成功才写入本地记录
     /// </summary>
     public bool IsConfirm(string packagename)
     {
-        WWW www;
-        if (!requests.TryGetValue(packagename, out www))
-        {
-            www = new WWW(confirmurl + packagename + "/" + DeviceID.GetID() + ".txt");
-            requests.Add(packagename, www);
-        }
-        if (!www.isDone)
-        {
-            return false;
-        }
-        requests.Remove(packagename);
-        bool confirmed = string.IsNullOrEmpty(www.error) && www.text.Trim().Equals("confirmed");
+        bool confirmed = ConfirmServer.IsConfirmed(packagename, DeviceID.GetID());
         if (confirmed)
         {
             confirmedpackages.Add(packagename);

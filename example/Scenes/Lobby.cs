@@ -41,6 +41,7 @@ public static partial class Scenes
 
         GameObject video = Make("technique video", canvas, typeof(RawImage), typeof(Button), typeof(MediaPlayerCtrl), typeof(MP4Player));
         Make("play icon", video, typeof(Image));
+        video.GetComponent<MediaPlayerCtrl>().m_bAutoPlay = false;
         Host.Set(Root("TechniqueshowController", typeof(TechniqueshowController)).GetComponent<TechniqueshowController>(), "mp4container", video.GetComponent<MP4Player>());
 
         MainbtnsData btndata = Root("MainbtnsData", typeof(MainbtnsData)).GetComponent<MainbtnsData>();

@@ -12,7 +12,21 @@ public static partial class Scenes
         Engine.RegisterScene("main", Lobby);
         Engine.RegisterScene("confirm", delegate { Root("confirm"); });
         LobbyPrefabs();
+        Freetrial();
+        Teldavex();
+        Donateblood();
+        Singlepackage();
+        Midfestival();
+        Appstart();
     }
+
+    // Each scene file registers its scenes and prefabs here.
+    static partial void Freetrial();
+    static partial void Teldavex();
+    static partial void Donateblood();
+    static partial void Singlepackage();
+    static partial void Midfestival();
+    static partial void Appstart();
 
     static readonly List<GameObject> roots = new List<GameObject>();
 
