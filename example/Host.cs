@@ -71,9 +71,11 @@ public static class Host
             case "release": EventSystem.Release(Get(arg)); break;
             case "type":
                 {
-                    string[] p = arg.Split(new[] { ' ' }, 2);
-                    InputField field = Get(p[0]).GetComponent<InputField>();
-                    field.text = p.Length > 1 ? p[1] : string.Empty;
+                    // the path is the longest start of the line that names an object (names may hold spaces)
+                    int cut = arg.Length;
+                    while (cut > 0 && Engine.Find(arg.Substring(0, cut)) == null) cut = arg.LastIndexOf(' ', cut - 1);
+                    InputField field = Get(cut > 0 ? arg.Substring(0, cut) : arg).GetComponent<InputField>();
+                    field.text = cut < arg.Length ? arg.Substring(cut + 1) : string.Empty;
                     field.onEndEdit.Invoke(field.text);
                     break;
                 }
@@ -99,6 +101,7 @@ public static class Host
                 break;
             case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), arg); break;
             case "hear": Hear(arg); break;
+            case "load": Engine.LoadScene(arg); break;
             case "wait": Engine.Wait(Number(arg)); return;
             case "dump": Console.WriteLine(arg.Length == 0 ? Engine.Dump() : Dump(Get(arg))); return;
             default: Console.WriteLine("unknown input: " + line); return;
@@ -124,9 +127,14 @@ public static class Host
         string s = go.name + (go.activeInHierarchy ? "" : " (inactive)");
         foreach (Component c in go.GetComponents<Component>())
         {
-            s += "\n  " + c.GetType().Name + (c is Behaviour && !((Behaviour)c).enabled ? " (disabled)" : "");
+            s += "\n  " + c.GetType().Name + (c is Behaviour && !((Behaviour)c).enabled || c is Renderer && !((Renderer)c).enabled || c is Collider && !((Collider)c).enabled ? " (disabled)" : "");
+            if (c is MediaPlayerCtrl) s += " " + ((MediaPlayerCtrl)c).GetCurrentState();
+            if (c is AudioSource) s += " clip=" + (((AudioSource)c).clip == null ? "" : ((AudioSource)c).clip.name) + (((AudioSource)c).isPlaying ? " playing" : "") + (((AudioSource)c).mute ? " mute" : "");
+            if (c is Transform && go.transform.position != Vector3.zero) s += " position=" + go.transform.position;
             if (c is Image && ((Image)c).sprite != null) s += " sprite=" + ((Image)c).sprite.name;
             if (c is Text) s += " text=" + ((Text)c).text;
+            if (c is InputField) s += " text=" + ((InputField)c).text;
+            if (c is TextMesh) s += " text=" + ((TextMesh)c).text.Replace("\n", "\\n");
         }
         foreach (Transform t in go.transform) s += "\n  child " + t.name + (t.gameObject.activeSelf ? "" : " (inactive)");
         return s;

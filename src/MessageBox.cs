@@ -13,6 +13,7 @@ public class MessageBox : MonoSingleton<MessageBox>
     private GameObject box;
     private Text titletext;
     private Text contenttext;
+    private Action pending;
 
     public void Show(string title, string text, float seconds, Action doneAction = null)
     {
@@ -27,15 +28,22 @@ public class MessageBox : MonoSingleton<MessageBox>
         titletext.text = title;
         contenttext.text = text;
         box.SetActive(true);
-        // 新的提示替换正在显示的提示
+        // 新的提示替换正在显示的提示, 被替换的提示算作已关闭
+        Action replaced = pending;
+        pending = doneAction;
         StopAllCoroutines();
         StartCoroutine(WaitClose(seconds, doneAction));
+        if (replaced != null)
+        {
+            replaced();
+        }
     }
 
     private IEnumerator WaitClose(float seconds, Action doneAction)
     {
         yield return new WaitForSeconds(seconds);
         box.SetActive(false);
+        pending = null;
         if (doneAction != null)
         {
             doneAction();

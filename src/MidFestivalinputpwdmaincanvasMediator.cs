@@ -31,8 +31,7 @@ public class MidFestivalinputpwdmaincanvasMediator : Mediator
     }
     
     /// <summary>
-    /// Routes the view's events into this mediator. Back is not wired here; it goes through
-    /// OnClick_Backbtn.
+    /// Routes the view's events into this mediator; the view binds back in its Start, after this.
     /// </summary>
     public override void OnRegister()
     {
@@ -40,6 +39,7 @@ public class MidFestivalinputpwdmaincanvasMediator : Mediator
         View.inputenddelegate      =    GetInputboxstr;
         View.okdelegate            =    OKbtnEvent;
         View.closedelegate         =    ClosebtnEvent;
+        View.backdelegate          =    OnClick_Backbtn;
     }
 
     private  void   GetInputboxstr(string str)

@@ -11,9 +11,10 @@ namespace Vuforia
             TrackerManager.Instance.GetTracker<ObjectTracker>().Start();
         }
 
-        // The SDK's platform glue; there is no platform behind it here.
+        // The SDK's platform glue; there is no platform behind it here, so it only says which was picked.
         protected void SetUnityPlayerImplementation(IUnityPlayer implementation)
         {
+            Debug.Log("Vuforia: " + implementation.GetType().Name);
         }
     }
 
@@ -71,10 +72,10 @@ namespace Vuforia
 
     public static class VuforiaRuntimeUtilities
     {
-        // Neither the Unity editor nor a Windows Store runtime runs here.
+        // Play mode is the editor's platform as the host sets it; no Windows Store runtime runs here.
         public static bool IsPlayMode()
         {
-            return false;
+            return Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor;
         }
 
         public static bool IsWSARuntime()

@@ -318,10 +318,10 @@ namespace Ralsario.Freetrail
             if (raycheck == null)
             {
                 raycheck = new GameObject("raycheck").AddComponent<RayCheck>();
-                // Raycasts must use the orbit camera, not the AR camera.
-                Camera cur = lostCamera.GetComponent<Camera>();
-                raycheck.InitCamera(cur);
             }
+            // Raycasts must use the orbit camera, not the AR camera (a new one after Clearmodel).
+            Camera cur = lostCamera.GetComponent<Camera>();
+            raycheck.InitCamera(cur);
             if (freetrialCanvas == null)
             {
                 MonoSingleton<UIManager>.Instance.Addresource("prefabs/UI/lobby/freetrial/" + AssetKeys.Freetrial.UIKeys.freetrial, freeContentroot.transform, true);
@@ -419,6 +419,8 @@ namespace Ralsario.Freetrail
             MonoSingleton<ModelManager>.Instance.Removeresource(AssetKeys.CommonKeys.ModelKeys.lostcamera);
 
             MonoSingleton<UIManager>.Instance.Removeresource(AssetKeys.Freetrial.UIKeys.freetrial);
+            MonoSingleton<StateMgr>.Instance.RemoveAllState();
+            curGoname = string.Empty;
             progress = false;
 
         }

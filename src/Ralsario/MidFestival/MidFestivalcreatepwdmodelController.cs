@@ -151,7 +151,7 @@ namespace Ralsario.MidFestival
                     delegate
                     {
                         // 隐藏正在预览的文字说明，避免遮挡口令
-                        textcontainer.Showtextcontainer(false);
+                        if(textcontainer != null) textcontainer.Showtextcontainer(false);
 
                         // 开启上传功能扫描卡片进行预览
                         OnClickwritepreviewbtn();

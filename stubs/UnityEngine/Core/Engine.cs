@@ -154,9 +154,10 @@ namespace UnityEngine
             foreach (Transform t in g.transform.children) Dump(sb, t.go, depth + 1);
         }
 
-        /// <summary>Drops every object, scene, prefab, coroutine and the clock.</summary>
+        /// <summary>Destroys every live object as quitting does (OnDisable, OnDestroy), then drops every scene, prefab, coroutine and the clock.</summary>
         public static void Reset()
         {
+            foreach (GameObject g in roots.ToArray()) DestroyNow(g);
             foreach (GameObject g in AllObjects(true)) MarkDestroyed(g);
             foreach (GameObject g in prefabs.Values)
                 if ((object)g != null) MarkDestroyed(g);

@@ -49,7 +49,11 @@ namespace UnityEngine
         public static float GetAxis(string axisName)
         {
             float v;
-            return axes.TryGetValue(axisName, out v) ? v : 0f;
+            if (axes.TryGetValue(axisName, out v)) return v;
+            // The default axes follow the arrow keys.
+            if (axisName == "Horizontal") return (GetKey(KeyCode.RightArrow) ? 1f : 0f) - (GetKey(KeyCode.LeftArrow) ? 1f : 0f);
+            if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) ? 1f : 0f);
+            return 0f;
         }
 
         public static float GetAxisRaw(string axisName)
