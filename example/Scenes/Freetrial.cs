@@ -36,10 +36,6 @@ public static partial class Scenes
         FreetrialModel("eagle", typeof(Freetrialeaglemodel));
         FreetrialModel("fish", typeof(Freetrialfishmodel));
         FreetrialModel("blackhole");
-        Engine.RegisterPrefab("prefabs/Model/common/camera/lostcamera", delegate
-        {
-            return Make("lostcamera", null, typeof(Camera), typeof(CommonLostcamera), typeof(RotCameraController));
-        });
         Engine.RegisterPrefab("prefabs/UI/lobby/freetrial/freetrial canvas", delegate
         {
             GameObject go = Make("freetrial canvas", null, typeof(Canvas));

@@ -12,6 +12,11 @@ public static partial class Scenes
         Engine.RegisterScene("main", Lobby);
         Engine.RegisterScene("confirm", delegate { Root("confirm"); });
         LobbyPrefabs();
+        // The orbit camera every AR scene makes when its marker is lost.
+        Engine.RegisterPrefab("prefabs/Model/common/camera/lostcamera", delegate
+        {
+            return Make("lostcamera", null, typeof(Camera), typeof(CommonLostcamera), typeof(RotCameraController));
+        });
         Freetrial();
         Teldavex();
         Donateblood();

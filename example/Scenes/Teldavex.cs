@@ -36,10 +36,6 @@ public static partial class Scenes
             });
             Engine.RegisterPrefab("prefabs/Model/teldavex/buildings/" + m + "building", delegate { return Buildings(m + "building"); });
         }
-        Engine.RegisterPrefab("prefabs/Model/common/camera/lostcamera", delegate
-        {
-            return Make("lostcamera", null, typeof(Camera), typeof(CommonLostcamera), typeof(RotCameraController));
-        });
     }
 
     /// <summary>The model: ground and GL_WG, whose pieces are gulou and gongyishe (with the workshop movie).</summary>
