@@ -13,16 +13,6 @@ public class AppstartTests
     static string Local { get { return Application.persistentDataPath + "/ralsario/appversion.txt"; } }
     static string Server { get { return Path.Combine(Host.WebRoot, "www.appserver.example/web/appab/ralsario/appversion.txt"); } }
 
-    static string Log(Action run)
-    {
-        TextWriter old = Console.Out;
-        StringWriter w = new StringWriter();
-        Console.SetOut(w);
-        try { run(); }
-        finally { Console.SetOut(old); }
-        return w.ToString();
-    }
-
     /// <summary>The app starts at "start" with this local version file (null: none) and network state.</summary>
     static void Launch(string local, bool network = true)
     {
@@ -95,7 +85,7 @@ public class AppstartTests
         File.Move(Server, Server + ".off");
         try
         {
-            string log = Log(delegate { Launch("0.9"); });
+            string log = Output.Of(delegate { Launch("0.9"); });
             Assert.Contains("资源版本号请求错误", log);
             Assert.NotNull(Engine.Find("AppversionContrl"));
             Assert.Null(Engine.Find("MessageBoxConfirm"));
@@ -142,7 +132,7 @@ public class AppstartTests
     {
         Host.Start("components");
         Canvas canvas = Host.Get("photo canvas").GetComponent<Canvas>();
-        string log = Log(delegate
+        string log = Output.Of(delegate
         {
             Host.Do("click photo canvas/photo btn");
             Assert.False(canvas.enabled);
@@ -193,7 +183,7 @@ public class AppstartTests
             Assert.NotNull(target.GetComponent<TurnOffBehaviour>());
             Assert.NotNull(target.GetComponent<DefaultTrackableEventHandler>());
             Assert.Equal(new Vector3(2, 2, 2), target.transform.localScale);
-            Assert.Contains("Trackable " + name + " found", Log(delegate { Host.Do("found " + name); }));
+            Assert.Contains("Trackable " + name + " found", Output.Of(delegate { Host.Do("found " + name); }));
         }
         Assert.Null(Engine.Find("New Game Object"));
         Assert.Equal(4, UnityEngine.Object.FindObjectsOfType<ImageTargetBehaviour>().Length);
@@ -203,7 +193,7 @@ public class AppstartTests
     public void DatasetThatDoesNotLoadIsLogged()
     {
         Host.Start("components");
-        string log = Log(delegate { MonoSingleton<VuforiaDynamicDataSetLoader>.Instance.BeginLoad("nowhere/wanguobuilding.xml", null); });
+        string log = Output.Of(delegate { MonoSingleton<VuforiaDynamicDataSetLoader>.Instance.BeginLoad("nowhere/wanguobuilding.xml", null); });
         Assert.Contains("Failed to load dataset: 'nowhere/wanguobuilding.xml'", log);
     }
 
@@ -213,11 +203,11 @@ public class AppstartTests
         Host.Start("components");
         Assert.NotNull(Host.Get("ARCamera").GetComponent<ComponentFactoryStarterBehaviour>());
         Host.Do("platform Android");
-        Assert.Contains("Vuforia: AndroidUnityPlayer", Log(delegate { Host.Do("load components"); }));
+        Assert.Contains("Vuforia: AndroidUnityPlayer", Output.Of(delegate { Host.Do("load components"); }));
         Host.Do("platform WindowsEditor");
-        Assert.Contains("Vuforia: PlayModeUnityPlayer", Log(delegate { Host.Do("load components"); }));
+        Assert.Contains("Vuforia: PlayModeUnityPlayer", Output.Of(delegate { Host.Do("load components"); }));
         Host.Do("platform WindowsPlayer");
-        Assert.Contains("Vuforia: NullUnityPlayer", Log(delegate { Host.Do("load components"); }));
+        Assert.Contains("Vuforia: NullUnityPlayer", Output.Of(delegate { Host.Do("load components"); }));
     }
 
     [Fact]
@@ -326,10 +316,10 @@ public class AppstartTests
             Assert.True(File.Exists(Path.Combine(cwd, Copies + "000.png")));
             Assert.True(File.Exists(Path.Combine(cwd, Copies + "002.png")));
             Assert.False(File.Exists(Path.Combine(cwd, Copies + "003.png")));
-            Assert.Contains("\"access_token\"", Log(delegate { Host.Do("key A"); Host.Do("wait 0.2"); }));
+            Assert.Contains("\"access_token\"", Output.Of(delegate { Host.Do("key A"); Host.Do("wait 0.2"); }));
             token = Path.Combine(Host.WebRoot, "openapi.baidu.com/oauth/2.0/token");
             File.Move(token, token + ".off");
-            Assert.Contains("ERROR: 404 Not Found", Log(delegate { Host.Do("key A"); Host.Do("wait 0.2"); }));
+            Assert.Contains("ERROR: 404 Not Found", Output.Of(delegate { Host.Do("key A"); Host.Do("wait 0.2"); }));
         }
         finally
         {

@@ -53,16 +53,6 @@ public class LobbyTests : IDisposable
         Host.Do("wait 0.2");
     }
 
-    static string Log(Action run)
-    {
-        TextWriter old = Console.Out;
-        StringWriter w = new StringWriter();
-        Console.SetOut(w);
-        try { run(); }
-        finally { Console.SetOut(old); }
-        return w.ToString();
-    }
-
     [Fact]
     public void ModeButtonsFillTheBottomPanelAndLockTheirSprite()
     {
@@ -331,7 +321,7 @@ public class LobbyTests : IDisposable
         Host.Do("wait 1");
         Assert.Equal(Playing, State());
 
-        string log = Log(() => Host.Do("wait 5"));
+        string log = Output.Of(() => Host.Do("wait 5"));
         Assert.Contains("MediaPlayerCtrl: end", log);
         Assert.EndsWith("papercut.mp4 at 0 s", log.Trim());
         Assert.Equal(Playing, State());
@@ -344,12 +334,12 @@ public class LobbyTests : IDisposable
         Click("papercut");
         Click("papercut");
         Host.Do("wait 1.5");
-        string log = Log(() => Click("lacquer"));
+        string log = Output.Of(() => Click("lacquer"));
         Assert.Contains("technique/video/lacquer.mp4", log);
         Assert.False(Shown());
         Host.Do("wait 1.5");
         Assert.Equal(Playing, State());
-        Assert.Equal("", Log(() => Click("lacquer")));
+        Assert.Equal("", Output.Of(() => Click("lacquer")));
         Assert.True(Shown());
 
         Host.Do("click " + Btns + "ar free");
@@ -360,7 +350,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void MainFacadeStartReachesStartCommand()
     {
-        Assert.Contains("startcmd execute", Log(() => Host.Start("main")));
+        Assert.Contains("startcmd execute", Output.Of(() => Host.Start("main")));
     }
 
     [Fact]
@@ -395,7 +385,7 @@ public class LobbyTests : IDisposable
     {
         Start("technique show");
         Host.Get(Bottom + "papercut").name = "nosuch";
-        Assert.Contains("底部item信息未配置", Log(() => Click("nosuch")));
+        Assert.Contains("底部item信息未配置", Output.Of(() => Click("nosuch")));
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<DownLoadDevice>());
         Assert.Null(Engine.Find("MessageBox"));
         Assert.False(Directory.Exists(Local("technique")));
