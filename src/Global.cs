@@ -22,13 +22,17 @@ public class Global : NoMonoSingleton<Global>
     };
 
     /// <summary>
-    /// 下载文件的根路径, 与AppversionContrl一样按平台区分; 设备上在persistentDataPath下
+    /// 下载文件的根路径, 与AppversionContrl一样按平台区分
     /// </summary>
     public string GetPathroot()
     {
         if (Application.platform == RuntimePlatform.WindowsEditor)
         {
             return "F:/Work/Ralsario/mnt/sdcard/ralsario";
+        }
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            return "/mnt/sdcard/ralsario";
         }
         return Application.persistentDataPath + "/ralsario";
     }
