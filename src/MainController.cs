@@ -232,6 +232,7 @@ public class MainController : MonoSingleton<MainController> {
     public void SetEnv(ENV nextEnv) {
         // Re-selecting the current mode does nothing.
         if (nextEnv.Equals(NoMonoSingleton<Global>.Instance.curEnv)) return;
+        curBottomitemname = lastBottomitemname = string.Empty;
         // Free-trial content is kept only while staying in FreeAR. Technique content is cleared on
         // every switch.
         if (!nextEnv.Equals(ENV.FreeAR)) {
@@ -277,8 +278,8 @@ public class MainController : MonoSingleton<MainController> {
     /// 按钮被点到时候
     /// </summary>
     public void OnClickBottmbtn(Bottomitem item) {
-        // A repeated click on the same item is ignored until the download callback resets both
-        // names to empty.
+        // A repeated click on the same item is ignored until the download callback or a mode
+        // switch resets both names to empty.
         lastBottomitemname = curBottomitemname;
         curBottomitemname = item.name;
         if (curBottomitemname.Equals(lastBottomitemname)) return;
@@ -343,8 +344,7 @@ public class MainController : MonoSingleton<MainController> {
                     }));
                 }));
             } else {
-                // isprogress allows one download at a time. It is cleared only after a successful
-                // unpack.
+                // isprogress allows one download at a time. It is cleared when the download ends.
                 if (isprogress) return;
                 isprogress = true;
                 // After this download the callback only unpacks. Showing the introduce needs
@@ -377,8 +377,8 @@ public class MainController : MonoSingleton<MainController> {
             return;
         }
         curAbinfo = NoMonoSingleton<FileReader>.Instance.Getabinfo(curbottomIteminfo.packagename);
-        // isprogress is set here and cleared only on the in-lobby branch or after an unpack. Scene
-        // loads leave it set.
+        // isprogress is set here and cleared only on the in-lobby branch or when a download ends.
+        // Scene loads leave it set.
         if (isprogress) return;
         isprogress = true;
         string cachepath = curAbinfo.localversionpath;
@@ -450,9 +450,8 @@ public class MainController : MonoSingleton<MainController> {
             // Clearing both names lets the same item be clicked again after the download.
             curBottomitemname = lastBottomitemname = string.Empty;
 
-            if (Unpack(fullname)) {
-                isprogress = false;
-            }
+            Unpack(fullname);
+            isprogress = false;
         };
         DownLoadDevice device = factory.CreateDownloadDevice();
         device.AddObserver(factory);

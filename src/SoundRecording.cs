@@ -30,17 +30,14 @@ public class SoundRecording : MonoSingleton<SoundRecording>
 
     public void Stoprecond()
     {
-        int length = 0;
+        float length = 0;
         int 输出位置 = Microphone.GetPosition(null);
         if (Microphone.IsRecording(null))
         {
-            // The position counts samples, and integer division gives whole seconds: 7999 samples
-            // at 8000 Hz gives 0.
-            length = 输出位置 / samplingrate;
+            length = 输出位置 / (float)samplingrate;
 
         }
         Microphone.End(null);
-        // length is an int, so this drops every clip shorter than one second (8000 samples).
         if (length <= 0.5f)
         {
             Debug.Log("error : 录音时间太短");

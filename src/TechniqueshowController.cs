@@ -69,6 +69,7 @@ public class TechniqueshowController : MonoSingleton<TechniqueshowController>
         }
 
         mp4Image.enabled = false;
+        playIcon.gameObject.SetActive(false);
 
         // Restarts from 0 at the end, so every video loops.
         mp4container.OnEnd = (string str) =>
@@ -94,5 +95,7 @@ public class TechniqueshowController : MonoSingleton<TechniqueshowController>
 
         mp4container.Stop();
         mp4container.UnLoad();
+        playIcon.gameObject.SetActive(false);
+        curItemname = string.Empty;
     }
 }

@@ -147,9 +147,7 @@ public class TeldavexBuidling : MonoBehaviour, TeldavexIMsg
         this.parent = parent;
         this.originepos = parent.position;
         this.originerot = parent.rotation;
-        // Since lossyScale is reapplied as localScale in OnFound, this holds only while the parent
-        // has no scaled ancestor.
-        this.originescale = parent.lossyScale;
+        this.originescale = parent.localScale;
     }
 
     public Transform ShowChildbuild(string buildname)

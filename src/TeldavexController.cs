@@ -190,6 +190,7 @@ public class TeldavexController : MonoSingleton<TeldavexController>
         //并不是一个新的视频就执行播放
         if (!curmarkname.Equals(lastmarkname))
         {
+            msglistgos.RemoveAll(msggo => msggo is TeldavexBuidling);
             curInfo.Clear();
         }
 
@@ -267,9 +268,7 @@ public class TeldavexController : MonoSingleton<TeldavexController>
             lostcamera = MonoSingleton<ModelManager>.Instance.Getresource(AssetKeys.CommonKeys.ModelKeys.lostcamera).GetComponent<CommonLostcamera>();
             int depth = (int)Camera.main.depth;
             lostcamera.SetCamerapos(new Vector3(200, 0, -3));
-            // Post-increment passes the main camera's own depth; the incremented local is never
-            // read.
-            lostcamera.SetCameraDepth(depth++);
+            lostcamera.SetCameraDepth(++depth);
 
 
             if (raycheck == null)

@@ -154,7 +154,7 @@ public class FreetrialTests
         byte[] wav = System.Convert.FromBase64String(upload.speech);
         Assert.Equal(wav.Length, upload.len);
         Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(wav, 0, 4));
-        Say("lan");
+        Say("lan", 0.8f);
         Assert.Equal(Color.blue, CubeColor());
         Say("bian");
         Assert.Equal(Color.yellow, CubeColor());
@@ -180,7 +180,7 @@ public class FreetrialTests
     {
         Open("cube");
         Host.Do("hear hong");
-        Assert.Null(Say(null, 0.5f));
+        Assert.Null(Say(null, 0.4f));
         Assert.Equal(Color.white, CubeColor());
         File.WriteAllText(Path.Combine(Host.WebRoot, "vop.baidu.com", "server_api"),
             "{\"err_no\":\"3301\",\"err_msg\":\"speech quality error.\",\"sn\":\"1\",\"result\":[\"hong\"]}");

@@ -105,6 +105,10 @@ public class LobbyTests : IDisposable
         Assert.NotEqual(0, Host.Get("Free Content").transform.childCount);
         Host.Do("click " + Btns + "vr free");
         Assert.Equal(0, Host.Get("Free Content").transform.childCount);
+        Host.Do("click " + Btns + "ar free");
+        Click("cube");
+        Host.Do("wait 1");
+        Assert.NotEqual(0, Host.Get("Free Content").transform.childCount);
     }
 
     [Fact]
@@ -334,17 +338,21 @@ public class LobbyTests : IDisposable
         Click("papercut");
         Click("papercut");
         Host.Do("wait 1.5");
+        Host.Do("click " + Video);
         string log = Output.Of(() => Click("lacquer"));
         Assert.Contains("technique/video/lacquer.mp4", log);
-        Assert.False(Shown());
+        Assert.False(Shown() || Active(Video + "/play icon"));
         Host.Do("wait 1.5");
         Assert.Equal(Playing, State());
         Assert.Equal("", Output.Of(() => Click("lacquer")));
         Assert.True(Shown());
 
+        Host.Do("click " + Video);
         Host.Do("click " + Btns + "ar free");
         Assert.Equal(NotReady, State());
-        Assert.False(Shown());
+        Assert.False(Shown() || Active(Video + "/play icon"));
+        Host.Do("click " + Btns + "technique show");
+        Assert.Contains("lacquer.mp4", Output.Of(() => Click("lacquer")));
     }
 
     [Fact]
@@ -377,7 +385,7 @@ public class LobbyTests : IDisposable
         Click("papercut");
         Assert.True(File.Exists(Local("technique/technique.zip")));
         Assert.False(File.Exists(Local("technique/version.txt")));
-        Assert.False(ZipHelper.UnpackFiles(Local("technique/technique.zip"), Local("technique/")));
+        Assert.Contains("无缓存文件", Output.Of(() => Click("lacquer")));
     }
 
     [Fact]

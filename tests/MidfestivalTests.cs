@@ -172,6 +172,17 @@ public class MidfestivalTests
         Host.Do("found midfestival");
         Host.Do("lost midfestival");
         Assert.Equal(new Vector3(100, 0, 0), Host.Get("createpwd main canvas").transform.position);
+
+        // the waiting panel stays while the passphrase row is not written
+        string pwdtable = Path.Combine(Environment.GetEnvironmentVariable("RALSARIO_BMOB"), MidTablePassword.TANLE_NAME + ".json");
+        File.Delete(pwdtable);
+        Directory.CreateDirectory(pwdtable);
+        Host.Do("click " + C + "upload btn");
+        Host.Do("type " + Box + "inputfield 无此行");
+        Host.Do("click " + Box + "ok btn");
+        Host.Do("wait 0.5");
+        Assert.NotNull(Engine.Find("waitforupload canvas"));
+        Directory.Delete(pwdtable);
     }
 
     [Fact]

@@ -203,7 +203,7 @@ public class SinglepackageTests
         Host.Do("wait 0.3");
         Assert.Equal("libaitang", Clip("introclip").clip.name);
         Assert.True(Clip("introclip").isPlaying);
-        Assert.True(Clip("introclip").mute);
+        Assert.False(Clip("introclip").mute);
     }
 
     [Fact]
@@ -231,9 +231,12 @@ public class SinglepackageTests
         Assert.True(first == null);
 
         Host.Do("click Canvas/suona");
-        Assert.False(Clip("introclip").mute);
-        Host.Do("click Canvas/suona");
         Assert.True(Clip("introclip").mute);
+        Find("libaitang");
+        Host.Do("lost libaitang");
+        Assert.True(Clip("introclip").mute);
+        Host.Do("click Canvas/suona");
+        Assert.False(Clip("introclip").mute);
 
         Host.Do("click Canvas/back");
         Assert.False(Vuforia.TrackerManager.Instance.GetTracker<Vuforia.ObjectTracker>().IsActive);

@@ -99,7 +99,7 @@ public class TeldavexTests
         Near(Vector3.one, T(Model).localScale);
         CommonLostcamera cam = c.Getlostcamera();
         Assert.True(cam.gameObject.activeSelf && c.Getraycheck().enabled && c.Getgesture().enabled);
-        Assert.Equal(Camera.main.depth, cam.GetComponent<Camera>().depth);
+        Assert.Equal(Camera.main.depth + 1, cam.GetComponent<Camera>().depth);
         Near(new Vector3(200, -1, 2), cam.transform.position);
 
         Host.Do("found guling");
@@ -169,6 +169,17 @@ public class TeldavexTests
         Assert.True(Host.Get(Model + "/GL_WG/gulou").activeSelf);
         Assert.False(Host.Get(Model + "/GL_WG/gongyishe/clip/single").activeSelf);
         Near(new Vector3(0, 0, 5), T(Model).position);
+
+        string model2 = "guling2/guling2building";
+        T("guling2").localScale = new Vector3(2, 2, 2);
+        Host.Do("found guling2");
+        Host.Do("wait 8");
+        Host.Do("lost guling2");
+        Tap(c, model2 + "/GL_WG/gulou");
+        Host.Do("click TeldavexMaincanvas/showgulingbtn");
+        Assert.True(Host.Get(model2 + "/GL_WG/gongyishe").activeSelf && Host.Get(model2 + "/ground").activeSelf);
+        Host.Do("found guling2");
+        Assert.Equal(2f, T(model2).lossyScale.x, 3);
     }
 
     [Fact]

@@ -150,7 +150,6 @@ namespace Ralsario
                 if (singlepackageSceneClips != null)
                 {
                     singlepackageSceneClips.Stopintroclip();
-                    singlepackageSceneClips.Muteintroclip();
                 }
                 container.transform.SetParent(currentMark, false);
                 if (this.container == null)

@@ -191,7 +191,7 @@ namespace Ralsario.MidFestival
         /// </summary>
         private IEnumerator  Waitforuploaddone()
         {
-            userdatainsertsuccess   =   false;
+            userdatainsertsuccess   =   pwddatainsertsuccess   =   false;
 
             // 上传开始后添加模态面板,用来阻止其他操作
             var  uploadcanvas	=	MonoSingleton<UIManager>.Instance.Getresource(AssetKeys.Midautumn.UIKeys.waitforuploadcanvas);
@@ -206,7 +206,7 @@ namespace Ralsario.MidFestival
             }
 
             // 开始写入后台，直到写入成功退出该模态面板
-            while(!userdatainsertsuccess && !pwddatainsertsuccess)
+            while(!userdatainsertsuccess || !pwddatainsertsuccess)
             {
                 yield return null;
             }
@@ -354,8 +354,8 @@ namespace Ralsario.MidFestival
         }
 
         /// <summary>
-        /// Inserts the user row, which holds both file URLs, and then the passphrase row. Only the
-        /// user row's success is recorded in a flag.
+        /// Inserts the user row, which holds both file URLs, and then the passphrase row. Each row's
+        /// success is recorded in its flag.
         /// </summary>
         private void    OnFileuploaddone()
         {
@@ -381,6 +381,7 @@ namespace Ralsario.MidFestival
                         return;
                     }
                     MyHelper.Instance.MyDebugLog("口令 data写入数据库成功");
+                    pwddatainsertsuccess   =   true;
                 });
         }
 
