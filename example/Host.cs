@@ -93,6 +93,7 @@ public static class Host
                 Engine.Frame();
                 Input.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
                 break;
+            case "drag": Drag(arg.Split(' ')); break;
             case "pinch": Pinch(arg.StartsWith("out"), arg.Contains(" ") ? int.Parse(arg.Split(' ')[1]) : 10); break;
             case "found": Vuforia.VuforiaCamera.Found(arg); break;
             case "lost": Vuforia.VuforiaCamera.Lost(arg); break;
@@ -154,6 +155,31 @@ public static class Host
             Engine.Frame();
         }
         Input.SetTouches();
+    }
+
+    /// <summary>Press at the first point, move the mouse and the first touch to the second over some frames (the
+    /// Mouse X / Mouse Y axes give each frame's move), then release.</summary>
+    static void Drag(string[] p)
+    {
+        Vector2 from = new Vector2(Number(p[0]), Number(p[1])), to = new Vector2(Number(p[2]), Number(p[3]));
+        int frames = p.Length > 4 ? int.Parse(p[4]) : 10;
+        Vector2 step = (to - from) * (1f / frames);
+        Input.SetMousePosition(from);
+        Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began });
+        Input.PressMouse(0);
+        Engine.Frame();
+        Input.SetAxis("Mouse X", step.x);
+        Input.SetAxis("Mouse Y", step.y);
+        for (int i = 1; i <= frames; i++)
+        {
+            Input.SetMousePosition(from + step * i);
+            Input.SetTouches(new Touch { fingerId = 0, position = from + step * i, phase = TouchPhase.Moved });
+            Engine.Frame();
+        }
+        Input.SetAxis("Mouse X", 0);
+        Input.SetAxis("Mouse Y", 0);
+        Input.SetTouches();
+        Input.ReleaseMouse(0);
     }
 
     /// <summary>What the microphone "hears": the speech service's answer for the next request.</summary>

@@ -16,7 +16,9 @@ public static class Program
         {
             if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
             Console.WriteLine("> " + line);
-            Host.Do(line);
+            // a path that names nothing (or a malformed line): its message, then the next line
+            try { Host.Do(line); }
+            catch (ArgumentException e) { Console.WriteLine(e.Message); }
         }
         return 0;
     }

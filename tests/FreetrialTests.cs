@@ -69,6 +69,10 @@ public class FreetrialTests
         Assert.Equal(4, camera.GetComponent<RotCameraController>().distance);
         Assert.Equal(cube.transform.position, camera.GetComponent<RotCameraController>().cameraPivot.position);
         Assert.NotNull(Engine.Find("raycheck"));
+        Vector3 before = camera.transform.position;
+        Host.Do("drag 100 100 300 100 10");
+        Assert.True(Vector3.Distance(before, camera.transform.position) > 1);
+        Assert.Equal(4f, Vector3.Distance(cube.transform.position, camera.transform.position), 3);
 
         Item("clock");
         Assert.Null(Model("cube"));

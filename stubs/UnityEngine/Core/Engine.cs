@@ -560,7 +560,7 @@ namespace UnityEngine
             return m;
         }
 
-        static void LogException(Exception e)
+        internal static void LogException(Exception e)
         {
             Console.WriteLine("ERROR: " + e);
         }

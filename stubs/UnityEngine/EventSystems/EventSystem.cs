@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine's event system (UnityEngine.EventSystems), for running the scripts without Unity.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -27,27 +28,34 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    /// <summary>Host helpers: a pointer on a UI object reaches the nearest handler on it or its parents, as in Unity.</summary>
+    /// <summary>Host helpers: a pointer on a UI object reaches the nearest handler on it or its parents, as in Unity;
+    /// what a handler throws is logged and the app goes on.</summary>
     public class EventSystem : UIBehaviour
     {
         public static void Click(GameObject go)
         {
             Press(go);
             Release(go);
-            foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(go))
-                h.OnPointerClick(Data());
+            Send<IPointerClickHandler>(go, h => h.OnPointerClick(Data()));
         }
 
         public static void Press(GameObject go)
         {
-            foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(go))
-                h.OnPointerDown(Data());
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(Data()));
         }
 
         public static void Release(GameObject go)
         {
-            foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(go))
-                h.OnPointerUp(Data());
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(Data()));
+        }
+
+        static void Send<T>(GameObject go, Action<T> send) where T : class
+        {
+            foreach (T h in Handlers<T>(go))
+            {
+                try { send(h); }
+                catch (Exception e) { Engine.LogException(e); }
+            }
         }
 
         static PointerEventData Data()
