@@ -17,8 +17,6 @@ public class AppstartTests
     static void Launch(string local, bool network = true)
     {
         Host.Start("confirm");
-        Application.quitRequested = false;
-        Application.lastOpenedURL = null;
         if (local != null)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Local));
@@ -57,11 +55,14 @@ public class AppstartTests
         Assert.Equal("APP需要更新", Text(Confirm + "content"));
         Assert.Equal("更新", Text(Confirm + "buttons/left btn/text"));
         Assert.Null(Engine.Find("MainController"));
-        Host.Do("click " + Confirm + "buttons/left btn");
-        Host.Do("wait 0.2");
-        Assert.Equal("http://www.appserver.example/web/ralsario/index.html", Application.lastOpenedURL);
+        string log = Output.Of(delegate
+        {
+            Host.Do("click " + Confirm + "buttons/left btn");
+            Host.Do("wait 0.2");
+        });
+        Assert.Contains("Application.OpenURL http://www.appserver.example/web/ralsario/index.html", log);
         Assert.Equal(File.ReadAllText(Server), File.ReadAllText(Local));
-        Assert.True(Application.quitRequested);
+        Assert.Contains("Application.Quit", log);
         Host.Do("load start");
         Host.Do("wait 0.2");
         Assert.NotNull(Engine.Find("MainController"));
@@ -71,10 +72,13 @@ public class AppstartTests
     public void OtherVersionExitQuitsAndKeepsTheOldVersion()
     {
         Launch("0.9");
-        Host.Do("click " + Confirm + "buttons/right btn");
-        Host.Do("wait 0.2");
-        Assert.True(Application.quitRequested);
-        Assert.Null(Application.lastOpenedURL);
+        string log = Output.Of(delegate
+        {
+            Host.Do("click " + Confirm + "buttons/right btn");
+            Host.Do("wait 0.2");
+        });
+        Assert.Contains("Application.Quit", log);
+        Assert.DoesNotContain("Application.OpenURL", log);
         Assert.Equal("0.9", File.ReadAllText(Local));
     }
 
@@ -101,8 +105,7 @@ public class AppstartTests
             Launch(null, false);
             Assert.Equal("无网络请开启网络后重启APP", Text(Confirm + "content"));
             Assert.False(File.Exists(Local));
-            Host.Do("click " + Confirm + "buttons/" + button);
-            Assert.True(Application.quitRequested);
+            Assert.Contains("Application.Quit", Output.Of(delegate { Host.Do("click " + Confirm + "buttons/" + button); }));
         }
     }
 

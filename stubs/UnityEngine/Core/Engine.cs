@@ -18,7 +18,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public double at;
-            public float repeat;
         }
 
         internal static double now;
@@ -424,14 +423,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
             if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject;
-            if ((object)source == null && original is Component) source = ((Component)original).go;
-            if ((object)source == null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original is Component ? ((Component)original).go : (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root;
             building++;
@@ -476,8 +468,8 @@ namespace UnityEngine
             return g;
         }
 
-        // Fields of a copy: references into the copied hierarchy go to the copies; arrays, lists and
-        // [Serializable] objects are copied (as Unity's serialisation does); anything else stays shared.
+        // Fields of a copy: references into the copied hierarchy go to the copies; lists are copied
+        // (as Unity's serialisation does); anything else stays shared.
         static void RemapFields(object obj, Type stop, Dictionary<Object, Object> map, Dictionary<object, object> seen)
         {
             for (Type t = obj.GetType(); t != null && t != stop && t != typeof(object); t = t.BaseType)
@@ -503,14 +495,6 @@ namespace UnityEngine
             if (t.IsValueType || v is string || v is Delegate) return v;
             object copy;
             if (seen.TryGetValue(v, out copy)) return copy;
-            if (v is Array)
-            {
-                Array a = (Array)((Array)v).Clone();
-                seen[v] = a;
-                if (a.Rank == 1 && !t.GetElementType().IsValueType)
-                    for (int i = 0; i < a.Length; i++) a.SetValue(CopyValue(a.GetValue(i), map, seen), i);
-                return a;
-            }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList l = (IList)Activator.CreateInstance(t);
@@ -522,13 +506,6 @@ namespace UnityEngine
             {
                 copy = ((ICloneable)v).Clone();
                 seen[v] = copy;
-                return copy;
-            }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && !t.FullName.StartsWith("System."))
-            {
-                copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
-                seen[v] = copy;
-                RemapFields(copy, typeof(object), map, seen);
                 return copy;
             }
             return v;
@@ -570,13 +547,8 @@ namespace UnityEngine
             foreach (Invocation i in invokes.ToArray())
             {
                 if (!invokes.Contains(i) || now + 1e-6 < i.at) continue;
-                if (i.repeat > 0) i.at += i.repeat;
-                else invokes.Remove(i);
-                if (i.owner.destroyed)
-                {
-                    invokes.Remove(i);
-                    continue;
-                }
+                invokes.Remove(i);
+                if (i.owner.destroyed) continue;
                 if (FindMethod(i.owner.GetType(), i.method) == null)
                     Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
                 else Call(i.owner, i.method);
@@ -585,16 +557,11 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { owner = owner, routine = routine };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
             return c;
-        }
-
-        internal static void StopCoroutine(Coroutine c)
-        {
-            c.done = true;
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)
@@ -621,7 +588,6 @@ namespace UnityEngine
             if (endOfFrame || c.frame >= Time.frameCount) return false;
             if (c.wait is WaitForSeconds) return now + 1e-6 >= c.until;
             if (c.wait is AsyncOperation) return ((AsyncOperation)c.wait).isDone;
-            if (c.wait is Coroutine) return ((Coroutine)c.wait).done;
             return true;
         }
 
@@ -634,8 +600,6 @@ namespace UnityEngine
                 if (c.stack.Count == 0)
                 {
                     c.done = true;
-                    foreach (Coroutine w in coroutines.ToArray())
-                        if (!w.done && w.wait == c && !w.owner.destroyed) Step(w);
                     return;
                 }
                 IEnumerator top = c.stack.Peek();

@@ -6,12 +6,7 @@ namespace UnityEngine
 {
     public enum PrimitiveType
     {
-        Sphere,
-        Capsule,
-        Cylinder,
-        Cube,
-        Plane,
-        Quad
+        Quad = 5
     }
 
     public sealed class GameObject : Object
@@ -136,17 +131,6 @@ namespace UnityEngine
                 if (c is T) found.Add((T)(object)c);
             foreach (Transform child in g.transform.children)
                 CollectInChildren(child.go, includeInactive, found);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; (object)t != null; t = t.parent)
-            {
-                if (!t.go.activeInHierarchy) continue;
-                T c = t.go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
 
         public static GameObject Find(string name)

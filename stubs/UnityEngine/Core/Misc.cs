@@ -20,11 +20,6 @@ namespace UnityEngine
             Console.WriteLine(message == null ? "Null" : message.ToString());
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("WARNING: " + (message == null ? "Null" : message.ToString()));
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("ERROR: " + (message == null ? "Null" : message.ToString()));
@@ -48,8 +43,6 @@ namespace UnityEngine
         {
             data = bytes;
         }
-
-        public byte[] bytes { get { return data; } }
 
         public string text
         {

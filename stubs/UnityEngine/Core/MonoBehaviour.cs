@@ -19,17 +19,6 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) Engine.StopCoroutine(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines)
-                if (c.owner == this && c.routine == routine) Engine.StopCoroutine(c);
-        }
-
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this);
@@ -38,16 +27,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.now + time });
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.now + time, repeat = repeatRate });
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => i.owner == this);
         }
 
         public void CancelInvoke(string methodName)

@@ -82,11 +82,6 @@ namespace UnityEngine
             return (T)Engine.Clone(original, null, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, parent, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return (T)Engine.Clone(original, parent, worldPositionStays);

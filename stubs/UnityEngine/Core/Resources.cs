@@ -14,11 +14,6 @@ namespace UnityEngine
             return (T)Load(path, typeof(T));
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         /// <summary>Prefabs (and their components) from Engine.RegisterPrefab; other assets from the Resources folder's files, art without a file as a blank placeholder.</summary>
         public static Object Load(string path, Type type)
         {

@@ -160,12 +160,6 @@ namespace UnityEngine
             get { return (object)parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 inParent = lp + lr * Vector3.Scale(ls, p);
@@ -183,22 +177,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) lr = lr * q;
             else rotation = q * rotation;
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir != Vector3.zero) rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
 
         static Vector3 Divide(Vector3 a, Vector3 b)

@@ -11,15 +11,15 @@ namespace UnityEngine
 
     public enum NetworkReachability
     {
-        NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork
+        NotReachable, ReachableViaLocalAreaNetwork = 2
     }
 
     public enum ThreadPriority
     {
-        Low = 0, BelowNormal = 1, Normal = 2, High = 4
+        Low = 0, BelowNormal = 1
     }
 
-    /// <summary>The host sets platform, paths and reachability; Quit and OpenURL are only recorded.</summary>
+    /// <summary>The host sets platform, paths and reachability; Quit and OpenURL only log.</summary>
     public static class Application
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
@@ -27,19 +27,15 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets").Replace('\\', '/');
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
-        public static bool quitRequested;
-        public static string lastOpenedURL;
 
         public static void Quit()
         {
             Debug.Log("Application.Quit");
-            quitRequested = true;
         }
 
         public static void OpenURL(string url)
         {
             Debug.Log("Application.OpenURL " + url);
-            lastOpenedURL = url;
         }
     }
 

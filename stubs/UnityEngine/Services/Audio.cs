@@ -97,8 +97,6 @@ namespace UnityEngine
         static bool looping;
         static float startedAt;
 
-        public static string[] devices { get { return new[] { "Stand-in microphone" }; } }
-
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
             clip = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false);

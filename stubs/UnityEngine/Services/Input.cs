@@ -5,23 +5,19 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Mouse0 = 323, Mouse1, Mouse2
+        A = 97, S = 115,
+        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow
     }
 
     public enum TouchPhase
     {
-        Began, Moved, Stationary, Ended, Canceled
+        Began, Moved
     }
 
     public struct Touch
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -30,7 +26,7 @@ namespace UnityEngine
     {
         static Vector3 mouse;
         static readonly HashSet<int> buttons = new HashSet<int>(), buttonsDown = new HashSet<int>(), buttonsUp = new HashSet<int>();
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] current = new Touch[0];
 
@@ -44,7 +40,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
         public static float GetAxis(string axisName)
         {
@@ -81,7 +76,7 @@ namespace UnityEngine
 
         public static void ReleaseKey(KeyCode key)
         {
-            if (keys.Remove(key)) keysUp.Add(key);
+            keys.Remove(key);
         }
 
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
@@ -95,7 +90,6 @@ namespace UnityEngine
             buttonsDown.Clear();
             buttonsUp.Clear();
             keysDown.Clear();
-            keysUp.Clear();
         }
     }
 }
