@@ -38,11 +38,24 @@ public static class Host
         Engine.Frame();
     }
 
-    static string NewFolder(string kind)
+    /// <summary>This process's temp folder: the folders of every run go under it; Clean removes it, as the end of the process does.</summary>
+    static string temp;
+
+    public static string NewFolder(string kind)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "ralsario-" + kind + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        if (temp == null)
+        {
+            temp = Path.Combine(Path.GetTempPath(), "ralsario-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            AppDomain.CurrentDomain.ProcessExit += delegate { Clean(); };
+        }
+        string dir = Path.Combine(temp, kind + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
         Directory.CreateDirectory(dir);
         return dir;
+    }
+
+    public static void Clean()
+    {
+        if (temp != null && Directory.Exists(temp)) Directory.Delete(temp, true);
     }
 
     /// <summary>Copies the sample server; a folder named *.zip is served as that zip of its files.</summary>

@@ -19,9 +19,7 @@ public class MessageBox : MonoSingleton<MessageBox>
     {
         if (box == null)
         {
-            GameObject pre = Resources.Load<GameObject>(prefabpath);
-            box = Instantiate(pre, transform, false);
-            box.name = pre.name;
+            box = SpawnObjectTool.Instance.SpawnGameObject(prefabpath, transform, false);
             titletext = box.transform.Find("title").GetComponent<Text>();
             contenttext = box.transform.Find("content").GetComponent<Text>();
         }

@@ -18,9 +18,7 @@ public class MessageBoxConfirm : MonoSingleton<MessageBoxConfirm>
     {
         if (box == null)
         {
-            GameObject pre = Resources.Load<GameObject>(prefabpath);
-            box = Instantiate(pre, transform, false);
-            box.name = pre.name;
+            box = SpawnObjectTool.Instance.SpawnGameObject(prefabpath, transform, false);
             contenttext = box.transform.Find("content").GetComponent<Text>();
             confirm = box.GetComponentInChildren<MBCConfirm>();
         }

@@ -18,9 +18,7 @@ public class MessageBoxInputfield : MonoSingleton<MessageBoxInputfield>
     {
         if (box == null)
         {
-            GameObject pre = Resources.Load<GameObject>(prefabpath);
-            box = Instantiate(pre, transform, false);
-            box.name = pre.name;
+            box = SpawnObjectTool.Instance.SpawnGameObject(prefabpath, transform, false);
             inputfield = box.transform.Find("inputfield").GetComponent<InputField>();
             okbtn = box.transform.Find("ok btn").GetComponent<Button>();
             randombtn = box.transform.Find("random btn").GetComponent<Button>();

@@ -40,7 +40,7 @@ public static class WavUtility
     /// <summary>
     /// 读FromAudioClip写出的WAV(fmt块紧跟在RIFF头后)
     /// </summary>
-    public static AudioClip ToAudioClip(byte[] fileBytes, int offsetSamples = 0, string name = "wav")
+    public static AudioClip ToAudioClip(byte[] fileBytes)
     {
         int channels = BitConverter.ToInt16(fileBytes, 22);
         int frequency = BitConverter.ToInt32(fileBytes, 24);
@@ -50,8 +50,8 @@ public static class WavUtility
         {
             samples[i] = BitConverter.ToInt16(fileBytes, 44 + i * 2) / (float)short.MaxValue;
         }
-        AudioClip clip = AudioClip.Create(name, samples.Length / channels, channels, frequency, false);
-        clip.SetData(samples, offsetSamples);
+        AudioClip clip = AudioClip.Create("wav", samples.Length / channels, channels, frequency, false);
+        clip.SetData(samples, 0);
         return clip;
     }
 }

@@ -10,7 +10,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("main", Lobby);
-        Engine.RegisterScene("confirm", delegate { Root("confirm"); });
+        Engine.RegisterScene("confirm", delegate { Root("confirm"); Wake(); });
         LobbyPrefabs();
         // The orbit camera every AR scene makes when its marker is lost.
         Engine.RegisterPrefab("prefabs/Model/common/camera/lostcamera", delegate
