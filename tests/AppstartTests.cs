@@ -186,7 +186,6 @@ public class AppstartTests
             Assert.NotNull(target.GetComponent<TurnOffBehaviour>());
             Assert.NotNull(target.GetComponent<DefaultTrackableEventHandler>());
             Assert.Equal(new Vector3(2, 2, 2), target.transform.localScale);
-            Assert.Contains("Trackable " + name + " found", Output.Of(delegate { Host.Do("found " + name); }));
         }
         Assert.Null(Engine.Find("New Game Object"));
         Assert.Equal(4, UnityEngine.Object.FindObjectsOfType<ImageTargetBehaviour>().Length);

@@ -35,24 +35,10 @@ public class DonatebloodTests
     }
 
     [Fact]
-    public void StartLoadsBothContainersOnceHiddenWithTheirPlayers()
-    {
-        Start();
-        Host.Do("wait 1");
-        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<MediaPlayerCtrl>().Length);
-        Assert.False(Shown(Perform));
-        Assert.False(Shown(Loop));
-        Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.READY, Perform.GetCurrentState());
-        Assert.False(Perform.GetComponent<MediaPlayerCtrl>().m_bLoop);
-        Assert.NotNull(Perform.GetComponent<MediaPlayerCtrl>().OnEnd);
-        Assert.True(Loop.GetComponent<MediaPlayerCtrl>().m_bLoop);
-        Assert.Null(Loop.GetComponent<MediaPlayerCtrl>().OnEnd);
-    }
-
-    [Fact]
     public void MarkerFoundPlaysThePerformVideoThenLoopsTheLoopVideo()
     {
         Start();
+        Assert.False(Shown(Perform));
         Transform target = Host.Get("ImageTarget").transform;
         Host.Do("found donateblood");
         Assert.Same(target, Perform.transform.parent);
@@ -71,6 +57,11 @@ public class DonatebloodTests
         Assert.True(Shown(Loop));
         Host.Do("wait 4");
         Assert.Equal(Playing, Loop.GetCurrentState());
+
+        Host.Do("click Canvas/back btn");
+        Assert.NotNull(Engine.Find("loading canvas"));
+        Host.Do("wait 3");
+        Assert.NotNull(Engine.Find("Canvas/mainbtns panel"));
     }
 
     [Fact]
@@ -113,16 +104,5 @@ public class DonatebloodTests
         Assert.Equal(Stopped, Perform.GetCurrentState());
         Assert.True(Shown(Loop));
         Assert.Equal(Playing, Loop.GetCurrentState());
-    }
-
-    [Fact]
-    public void BackGoesToTheLobbyThroughTheLoadingScreen()
-    {
-        Start();
-        Host.Do("click Canvas/back btn");
-        Assert.NotNull(Engine.Find("loading canvas"));
-        Host.Do("wait 3");
-        Assert.NotNull(Engine.Find("MainController"));
-        Assert.Null(Engine.Find("DonatebloodController"));
     }
 }

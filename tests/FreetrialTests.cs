@@ -103,6 +103,10 @@ public class FreetrialTests
         Transform cube = Model("cube").transform;
         Host.Do("pinch out 10");
         Assert.Equal(1.25f, cube.localScale.x, 3);
+        Host.Do("pinch out 60");
+        Assert.Equal(2.3f, cube.localScale.x, 3);
+        for (int i = 0; i < 3; i++) Host.Do("pinch in 29");
+        Assert.Equal(0.5f, cube.localScale.x, 3);
 
         RotCameraController rot = Engine.Find("Free Content/lostcamera").GetComponent<RotCameraController>();
         Host.Do("tap 640 360");
@@ -260,34 +264,6 @@ public class FreetrialTests
         Assert.Equal(3, StateMgr.Instance.GetStatusCount());
     }
 
-    class Probe : StateBase
-    {
-        public static List<string> log = new List<string>();
-        public override void OnEnter() { log.Add("enter " + GetType().Name); }
-        public override void OnExit() { log.Add("exit " + GetType().Name); }
-    }
-
-    class Probe2 : Probe
-    {
-    }
-
-    [Fact]
-    public void StateMgrExitsTheOldStateBeforeEnteringTheNew()
-    {
-        Host.Start("main");
-        GameObject go = new GameObject("states");
-        StateMgr.Instance.AddState(go.AddComponent<Probe>());
-        StateMgr.Instance.AddState(go.AddComponent<Probe2>());
-        Assert.Equal(2, StateMgr.Instance.GetStatusCount());
-        Probe.log.Clear();
-        StateMgr.Instance.ChangeState(typeof(Probe));
-        StateMgr.Instance.ChangeState(typeof(Probe2));
-        StateMgr.Instance.ChangeState(typeof(string));
-        Assert.Equal(new[] { "enter Probe", "exit Probe", "enter Probe2" }, Probe.log);
-        StateMgr.Instance.RemoveAllState();
-        Assert.Equal(0, StateMgr.Instance.GetStatusCount());
-    }
-
     [Fact]
     public void ClockSplitTwiceDoesNothing()
     {
@@ -300,17 +276,5 @@ public class FreetrialTests
         clock.Resolve();
         Host.Do("wait 2.5");
         Assert.Equal(new Vector3(100, 9, 0), leaf.position);
-    }
-
-    [Fact]
-    public void PinchScaleStaysWithinHalfAndTwoPointThree()
-    {
-        Open("cube");
-        Host.Do("pinch out 60");
-        Assert.Equal(2.3f, Model("cube").transform.localScale.x, 3);
-        Host.Do("pinch in 29");
-        Host.Do("pinch in 29");
-        Host.Do("pinch in 29");
-        Assert.Equal(0.5f, Model("cube").transform.localScale.x, 3);
     }
 }

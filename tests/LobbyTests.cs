@@ -56,7 +56,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void ModeButtonsFillTheBottomPanelAndLockTheirSprite()
     {
-        Host.Start("main");
+        Assert.Contains("startcmd execute", Output.Of(() => Host.Start("main")));
         Assert.NotNull(Facade.Instance.RetrieveMediator(MainbtnsPanelMediator.NAME));
         Assert.NotNull(Facade.Instance.RetrieveMediator(BottomitemspanelMediator.NAME));
         Assert.NotNull(Facade.Instance.RetrieveProxy(MainbtnsDataProxy.NAME));
@@ -353,12 +353,6 @@ public class LobbyTests : IDisposable
         Assert.False(Shown() || Active(Video + "/play icon"));
         Host.Do("click " + Btns + "technique show");
         Assert.Contains("lacquer.mp4", Output.Of(() => Click("lacquer")));
-    }
-
-    [Fact]
-    public void MainFacadeStartReachesStartCommand()
-    {
-        Assert.Contains("startcmd execute", Output.Of(() => Host.Start("main")));
     }
 
     [Fact]

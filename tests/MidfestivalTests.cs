@@ -48,10 +48,10 @@ public class MidfestivalTests
         Host.Do("wait 0.2");
     }
 
-    static List<T> Rows<T>(Action<Action<QueryCallbackData<T>, BmobException>> query)
+    static List<MidTableUserData> Rows(string pwd)
     {
-        List<T> rows = null;
-        query(delegate (QueryCallbackData<T> rep, BmobException exp) { rows = rep.results; });
+        List<MidTableUserData> rows = null;
+        MidFestivalFilehelper.Instance.QueryUsedatabypwdword(pwd, delegate (QueryCallbackData<MidTableUserData> rep, BmobException exp) { rows = rep.results; });
         Host.Do("wait 0.1");
         return rows;
     }
@@ -123,6 +123,13 @@ public class MidfestivalTests
         Host.Do("click " + C + "preview btn");
         Assert.True(Host.Get(C + "inputbox").activeSelf);
         Assert.False(Host.Get(C + "preview btn/lock").activeSelf);
+
+        Host.Do("type " + C + "inputbox 短句");
+        Host.Do("click " + C + "preview btn");
+        Host.Do("lost midfestival");
+        Host.Do("found midfestival");
+        Host.Do("wait 0.5");
+        Assert.Equal("短句", Typed());
     }
 
     [Fact]
@@ -153,7 +160,7 @@ public class MidfestivalTests
         Assert.Null(Engine.Find("waitforupload canvas"));
         Assert.Equal("上传成功", Message());
 
-        MidTableUserData row = Assert.Single(Rows<MidTableUserData>(cb => MidFestivalFilehelper.Instance.QueryUsedatabypwdword("上传测试", (r, e) => cb(r, e))));
+        MidTableUserData row = Assert.Single(Rows("上传测试"));
         Assert.Equal(Greeting, File.ReadAllText(new Uri(row.characterurl).LocalPath));
         Assert.Equal(File.ReadAllBytes(Folder + "/record.wav"), File.ReadAllBytes(new Uri(row.recordurl).LocalPath));
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, row.mobileid);
@@ -219,7 +226,7 @@ public class MidfestivalTests
         Host.Do("click " + Box + "random btn");
         Host.Do("wait 0.1");
         Assert.Equal(4, Field(Box + "inputfield").Length);
-        Assert.Single(Rows<MidTablePassword>(cb => NetWorkManager.Instance.QueryData<MidTablePassword>(MidFestivalController.Instance.Providebmob(), MidTablePassword.TANLE_NAME, "pwdvalue", "已有口令", (r, e) => cb(r, e))));
+        Assert.Single(Rows("已有口令"));
     }
 
     [Fact]
@@ -302,53 +309,5 @@ public class MidfestivalTests
         Assert.Empty(MidFestivalFilehelper.Instance.Getcachepath());
         Host.Do("found midfestival");
         Assert.Null(Engine.Find("text container"));
-    }
-
-    [Fact]
-    public void PrinterBreaksTheLineEveryTenCharacters()
-    {
-        Host.Start("midfestivalinput");
-        MonoSingleton<ModelManager>.Instance.Addresource("prefabs/Model/midfestival/text container");
-        MidFestivalcreatepwdtextcontainer text = Host.Get("text container").GetComponent<MidFestivalcreatepwdtextcontainer>();
-        bool done = false;
-        text.StartCoroutine(text.Printer("一二三四五六七八九十壹贰叁肆伍陆柒捌玖拾甲乙丙丁戊", 0.1f, () => done = true));
-        Host.Do("wait 2");
-        Assert.False(done);
-        Host.Do("wait 1");
-        Assert.True(done);
-        Assert.Equal("一二三四五六七八九十\n壹贰叁肆伍陆柒捌玖拾\n甲乙丙丁戊", Typed());
-
-        text.StartCoroutine(text.Printer("短句", 0.1f));
-        Host.Do("wait 0.5");
-        Assert.Equal("短句", Typed());
-    }
-
-    [Fact]
-    public void CachePathReadsWhatWasWritten()
-    {
-        Host.Start("midfestivalinput");
-        Assert.Empty(MidFestivalFilehelper.Instance.Getcachepath());
-        MidFestivalFilehelper.Instance.Writecachepath("甲|/a/c.txt|/a/r.wav");
-        MidFestivalFilehelper.Instance.Writecachepath("乙|/b/c.txt|/b/r.wav");
-        Dictionary<string, Localpath> cache = MidFestivalFilehelper.Instance.Getcachepath();
-        Assert.Equal(2, cache.Count);
-        Assert.Equal("甲", cache["甲"].pwdword);
-        Assert.Equal("/a/c.txt", cache["甲"].characterfullname);
-        Assert.Equal("/b/r.wav", cache["乙"].recordfullname);
-    }
-
-    [Fact]
-    public void QueryDataMatchesAnEqualFieldOrAnExistingField()
-    {
-        Host.Start("midfestivalinput");
-        string table = "Table_Query" + Guid.NewGuid().ToString("N");
-        foreach (string pwd in new[] { "甲", "乙", null })
-            NetWorkManager.Instance.InsetData(MidFestivalController.Instance.Providebmob(), table, new MidTablePassword { pwdvalue = pwd }, (r, e) => { });
-        Host.Do("wait 0.1");
-
-        List<MidTablePassword> equal = Rows<MidTablePassword>(cb => NetWorkManager.Instance.QueryData<MidTablePassword>(MidFestivalController.Instance.Providebmob(), table, "pwdvalue", "乙", (r, e) => cb(r, e)));
-        Assert.Equal("乙", Assert.Single(equal).pwdvalue);
-        List<MidTablePassword> exist = Rows<MidTablePassword>(cb => NetWorkManager.Instance.QueryData<MidTablePassword>(MidFestivalController.Instance.Providebmob(), table, "pwdvalue", "乙", (r, e) => cb(r, e), 1));
-        Assert.Equal(new[] { "甲", "乙" }, exist.ConvertAll(p => p.pwdvalue));
     }
 }

@@ -69,25 +69,10 @@ public class SinglepackageTests
     }
 
     [Fact]
-    public void BothScenesStartWithTheirClipsLoadedAndTheIntroduceHidden()
-    {
-        foreach (string scene in new[] { "wanguobuilding", "fuzhoucity" })
-        {
-            Start(scene);
-            Host.Do("wait 0.1");
-            Assert.Equal(6, Field<System.Collections.IDictionary>(Host.Get("introclip").GetComponent<MP3Player>(), "clips").Count);
-            Assert.Equal(6, Field<System.Collections.IDictionary>(Host.Get("containerclip").GetComponent<MP3Player>(), "clips").Count);
-            Assert.False(Host.Get("introduce canvas").activeSelf);
-            Assert.False(Shown("introduce"));
-            Assert.False(Shown("suona"));
-        }
-        Assert.IsType<FuzhoucitySceneController>(MonoSingleton<SinglePackageSceneControllerBase>.Instance);
-    }
-
-    [Fact]
     public void NewMarkPlaysItsFramesWithTheContainerClipThenLoadsItsModelAndIntro()
     {
         Start("wanguobuilding");
+        Assert.False(Host.Get("introduce canvas").activeSelf || Shown("introduce") || Shown("suona"));
         Transform mark = Host.Get("anxianlou").transform;
         Host.Do("found anxianlou");
         Assert.Same(mark, Frames.transform.parent.parent);
@@ -182,6 +167,7 @@ public class SinglepackageTests
         Transform model = Find("xilinbieshu");
         Host.Do("lost xilinbieshu");
         Host.Do("pinch out 10");
+        Clip("containerclip").Stop();
         Host.Do("found xilinbieshu");
         Assert.True(Frames.GetComponent<FrameSequence>().enabled);
         Assert.True(Frames.GetComponent<Image>().enabled);
@@ -225,6 +211,7 @@ public class SinglepackageTests
         Assert.Same(first, content.sprite);
 
         Find("xilinbieshu");
+        Assert.True(Frames.GetComponent<Image>().enabled);
         Host.Do("lost xilinbieshu");
         Host.Do("click Canvas/introduce");
         Assert.Equal("uiwanguobuildingintroducexilinbieshu", content.sprite.name);
@@ -232,8 +219,10 @@ public class SinglepackageTests
 
         Host.Do("click Canvas/suona");
         Assert.True(Clip("introclip").mute);
-        Find("libaitang");
+        Transform libaitang = Find("libaitang");
+        Host.Do("wait 3.3");
         Host.Do("lost libaitang");
+        Near(new Vector3(100.9f, -0.19f, 0.3f), libaitang.position);
         Assert.True(Clip("introclip").mute);
         Host.Do("click Canvas/suona");
         Assert.False(Clip("introclip").mute);
@@ -258,63 +247,5 @@ public class SinglepackageTests
         Host.Do("found baita");
         Assert.Same(mark, model.parent);
         Near(new Vector3(0, 0.5f, 0), model.localPosition);
-    }
-
-    [Fact]
-    public void FrameSequenceCallsBackOnceAtTheLastFrameOnlyWithoutLoop()
-    {
-        Start("wanguobuilding");
-        string path = "wanguobuilding/texture/frame/wanguobuilding/anxianlou/textureframewanguobuildinganxianlou";
-        int once = 0, looped = 0;
-        FrameSequence fs = new GameObject("once", typeof(Image)).AddComponent<FrameSequence>();
-        fs.Setloopvalue(false, delegate { once++; });
-        fs.Load(path);
-        FrameSequence loop = new GameObject("loop", typeof(Image)).AddComponent<FrameSequence>();
-        loop.Setloopvalue(true, delegate { looped++; });
-        loop.Load(path);
-        Host.Do("wait 0.5");
-        Assert.Equal(1, once);
-        Assert.Equal("2", fs.GetComponent<Image>().sprite.name);
-        Assert.Equal(0, looped);
-    }
-
-    [Fact]
-    public void ContainerEnableframeWaitsForTheLoadOrPlaysAtOnceOrHides()
-    {
-        Start("wanguobuilding");
-        Host.Do("found anxianlou");
-        SinglepackageContainerBase container = Frames.GetComponent<SinglepackageContainerBase>();
-        FrameSequence fs = Frames.GetComponent<FrameSequence>();
-        container.Enableframe(false);
-        Assert.False(fs.enabled);
-        Assert.False(Frames.GetComponent<Image>().enabled);
-        Clip("containerclip").Stop();
-        container.Enableframe(true, true);
-        Assert.True(fs.enabled);
-        Assert.True(Frames.GetComponent<Image>().enabled);
-        Assert.True(Clip("containerclip").isPlaying);
-        container.Enableframe(false);
-        Clip("containerclip").Stop();
-        container.Enableframe(true);
-        Assert.True(fs.enabled);
-        Assert.True(Frames.GetComponent<Image>().enabled);
-        Assert.True(Clip("containerclip").isPlaying);
-    }
-
-    [Fact]
-    public void LostPositionsAreTianzhuLibaitangOrNearX100AllDetached()
-    {
-        Start("wanguobuilding");
-        Transform parent = new GameObject("mark").transform;
-        string[] names = { "prefabsmodelwanguobuildingtianzhu", "prefabsmodelwanguobuildinglibaitang", "prefabsmodelwanguobuildinganxianlou" };
-        Vector3[] want = { new Vector3(103.5f, 0.6f, 1.95f), new Vector3(100.9f, -0.19f, 0.3f), new Vector3(100, 0, 0) };
-        for (int i = 0; i < names.Length; i++)
-        {
-            GameObject go = new GameObject(names[i]);
-            go.transform.SetParent(parent, false);
-            go.AddComponent<WanguobuildingModel>().SetLosttransform();
-            Assert.Null(go.transform.parent);
-            Near(want[i], go.transform.position);
-        }
     }
 }

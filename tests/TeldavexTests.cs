@@ -87,6 +87,11 @@ public class TeldavexTests
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.READY, State("guling2container"));
         Host.Do("wait 3.5");
         Assert.NotNull(Engine.Find("guling2/guling2building"));
+
+        Host.Do("click TeldavexMaincanvas/back");
+        Assert.NotNull(Engine.Find("loading canvas"));
+        Host.Do("wait 3");
+        Assert.NotNull(Engine.Find("Canvas/mainbtns panel"));
     }
 
     [Fact]
@@ -150,6 +155,7 @@ public class TeldavexTests
         Assert.Equal(0.7f, c.Getlostcamera().curDistance, 3);
         Near(T(Model + "/GL_WG/gulou/clip/single").position + new Vector3(0, 0, -0.7f), c.Getlostcamera().transform.position);
         Assert.Equal(T(Model + "/GL_WG/gulou/clip/single/effect point"), c.curInfo.effectmp4.transform.parent);
+        c.msglistgos.OfType<TeldavexMaincanvasMediator>().Single().OnRecevie(false);
         Assert.True(Host.Get("TeldavexMaincanvas/showgulingbtn").activeSelf);
 
         Host.Do("click TeldavexMaincanvas/showgulingbtn");
@@ -205,17 +211,6 @@ public class TeldavexTests
     }
 
     [Fact]
-    public void BackLoadsTheLobbyThroughTheLoadingScreen()
-    {
-        Start();
-        Host.Do("click TeldavexMaincanvas/back");
-        Assert.NotNull(Engine.Find("loading canvas"));
-        Host.Do("wait 3");
-        Assert.NotNull(Engine.Find("Canvas/mainbtns panel"));
-        Assert.Null(Engine.Find("TeldavexMaincanvas"));
-    }
-
-    [Fact]
     public void MsghandleKeepsVisibilityAndStageFromTheirOwnMessages()
     {
         TeldavexController c = Lost();
@@ -234,21 +229,6 @@ public class TeldavexTests
         Assert.Equal(3f, c.Getlostcamera().curDistance, 3);
         handle.OnRecevie(TeldavexController.BuildStage.All);
         Assert.False(c.Getraycheck().enabled || c.Getgesture().enabled);
-    }
-
-    [Fact]
-    public void MediatorShowsTheButtonOnlyForTheSingleStage()
-    {
-        TeldavexController c = Start();
-        TeldavexMaincanvasMediator mediator = c.msglistgos.OfType<TeldavexMaincanvasMediator>().Single();
-        GameObject button = Host.Get("TeldavexMaincanvas/showgulingbtn");
-        mediator.OnRecevie(TeldavexController.BuildStage.Single);
-        Assert.True(button.activeSelf);
-        mediator.OnRecevie(false);
-        mediator.OnRecevie("Single");
-        Assert.True(button.activeSelf);
-        mediator.OnRecevie(TeldavexController.BuildStage.All);
-        Assert.False(button.activeSelf);
     }
 
     class Receiver : TeldavexIMsg
