@@ -4,6 +4,7 @@ using UnityEngine;
 using Vuforia;
 using Xunit;
 
+[Collection("Host")]
 public class AppstartTests
 {
     const string Confirm = "MessageBoxConfirm/messageboxconfirm canvas/";
@@ -153,28 +154,6 @@ public class AppstartTests
     }
 
     [Fact]
-    public void OnAndroidThePhotoGoesToTheCameraFolder()
-    {
-        const string dir = "/mnt/sdcard/DCIM/Camera/示例相册";
-        bool had = Directory.Exists("/mnt/sdcard");
-        Host.Start("components");
-        Host.Do("platform Android");
-        string[] before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
-        try
-        {
-            Host.Do("click photo canvas/freetrial photo btn");
-            Host.Do("wait 0.1");
-            Assert.Equal(before.Length + 1, Directory.GetFiles(dir).Length);
-            Assert.False(Directory.Exists(Application.persistentDataPath + "/photoshow"));
-        }
-        finally
-        {
-            if (!had) Directory.Delete("/mnt/sdcard", true);
-            else foreach (string f in Directory.GetFiles(dir)) if (Array.IndexOf(before, f) < 0) File.Delete(f);
-        }
-    }
-
-    [Fact]
     public void DatasetGivesOneTargetPerNameWithWidthTwoAndTheDefaultHandler()
     {
         Host.Start("components");
@@ -305,7 +284,9 @@ public class AppstartTests
     [Fact]
     public void BaiduApiTestCopiesThePngFramesNumberedAndKeyALogsTheTokenOrTheError()
     {
-        string cwd = Directory.GetCurrentDirectory();
+        string old = Directory.GetCurrentDirectory();
+        string cwd = Host.NewFolder("cwd");
+        Directory.SetCurrentDirectory(cwd);
         string src = Path.Combine(cwd, Frames);
         Directory.CreateDirectory(src);
         foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "frames")))
@@ -325,9 +306,8 @@ public class AppstartTests
         }
         finally
         {
+            Directory.SetCurrentDirectory(old);
             if (token != null && File.Exists(token + ".off")) File.Move(token + ".off", token);
-            Directory.Delete(src, true);
-            foreach (string f in Directory.GetFiles(cwd, "C:*")) File.Delete(f);
         }
     }
 

@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+[Collection("Host")]
 public class DonatebloodTests
 {
     static readonly MediaPlayerCtrl.MEDIAPLAYER_STATE Playing = MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING;
@@ -11,7 +12,7 @@ public class DonatebloodTests
     /// <summary>The scene with the package's videos (perform 4 s, loop 2 s) already under the download root.</summary>
     static void Start()
     {
-        string data = Path.Combine(Path.GetTempPath(), "ralsario-db-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        string data = Host.NewFolder("data");
         Directory.CreateDirectory(data + "/ralsario/donateblood/video");
         File.WriteAllText(data + "/ralsario/donateblood/video/perform.mp4", "4\n");
         File.WriteAllText(data + "/ralsario/donateblood/video/loop.mp4", "2\n");

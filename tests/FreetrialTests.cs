@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+[Collection("Host")]
 public class FreetrialTests
 {
     static void Item(string name)

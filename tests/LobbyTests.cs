@@ -7,6 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Each test gets its own copy of the sample server (some change it).</summary>
+[Collection("Host")]
 public class LobbyTests : IDisposable
 {
     const string Btns = "Canvas/mainbtns panel/";

@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+[Collection("Host")]
 public class MidfestivalTests
 {
     const string C = "createpwd main canvas/";
@@ -296,7 +297,7 @@ public class MidfestivalTests
     public void PassphraseOutsideTheDownloadFolderIsRefused()
     {
         Host.Start("midfestivalinput");
-        string file = Path.Combine(Path.GetTempPath(), "midfestival-test.txt");
+        string file = Path.Combine(Host.NewFolder("file"), "midfestival-test.txt");
         File.WriteAllText(file, "越界");
         string url = "file://" + file;
         MidFestivalFilehelper.Instance.InsetData(MidFestivalController.Instance.Providebmob(), MidTableUserData.TANLE_NAME, new MidTableUserData { pwdvalue = "../../越界", characterurl = url, recordurl = url }, (r, e) => { });

@@ -8,12 +8,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+[Collection("Host")]
 public class SinglepackageTests
 {
     /// <summary>The scene with both sample packages already unpacked under the download root.</summary>
     static void Start(string scene)
     {
-        string data = Path.Combine(Path.GetTempPath(), "ralsario-sp-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        string data = Host.NewFolder("data");
         foreach (string pkg in new[] { "wanguobuilding", "fuzhoucity" })
             Copy(Path.Combine(AppContext.BaseDirectory, "server/www.appserver.example/web/appab/ralsario", pkg, pkg + ".zip"), data + "/ralsario/" + pkg);
         string old = Environment.GetEnvironmentVariable("RALSARIO_DATA");

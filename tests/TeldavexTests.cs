@@ -4,6 +4,7 @@ using UnityEngine;
 using Vuforia;
 using Xunit;
 
+[Collection("Host")]
 public class TeldavexTests
 {
     const string Model = "guling/gulingbuilding";
