@@ -185,8 +185,9 @@ public static class Host
         Input.SetAxis("Mouse Y", step.y);
         for (int i = 1; i <= frames; i++)
         {
-            Input.SetMousePosition(from + step * i);
-            Input.SetTouches(new Touch { fingerId = 0, position = from + step * i, phase = TouchPhase.Moved });
+            Vector2 at = from + step * i;
+            Input.SetMousePosition(at);
+            Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Moved });
             Engine.Frame();
         }
         Input.SetAxis("Mouse X", 0);

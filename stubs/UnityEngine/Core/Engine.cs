@@ -432,7 +432,7 @@ namespace UnityEngine
                 root = CopyTree(source, map);
                 Dictionary<object, object> seen = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
                 foreach (Object o in map.Values)
-                    if (o is Component && !(o is Transform)) RemapFields(o, typeof(Component), map, seen);
+                    if (o is Component && !(o is Transform)) RemapFields(o, map, seen);
                 root.name = source.name + "(Clone)";
                 if ((object)parent == null || worldPositionStays)
                 {
@@ -470,9 +470,9 @@ namespace UnityEngine
 
         // Fields of a copy: references into the copied hierarchy go to the copies; lists are copied
         // (as Unity's serialisation does); anything else stays shared.
-        static void RemapFields(object obj, Type stop, Dictionary<Object, Object> map, Dictionary<object, object> seen)
+        static void RemapFields(object obj, Dictionary<Object, Object> map, Dictionary<object, object> seen)
         {
-            for (Type t = obj.GetType(); t != null && t != stop && t != typeof(object); t = t.BaseType)
+            for (Type t = obj.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)) continue;
