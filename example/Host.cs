@@ -170,15 +170,16 @@ public static class Host
         Input.SetTouches();
     }
 
-    /// <summary>Press at the first point, move the mouse and the first touch to the second over some frames (the
-    /// Mouse X / Mouse Y axes give each frame's move), then release.</summary>
+    /// <summary>Press at the first point, move the mouse and, on a phone, the first touch to the second over some
+    /// frames (the Mouse X / Mouse Y axes give each frame's move), then release.</summary>
     static void Drag(string[] p)
     {
         Vector2 from = new Vector2(Number(p[0]), Number(p[1])), to = new Vector2(Number(p[2]), Number(p[3]));
+        bool phone = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android;
         int frames = p.Length > 4 ? int.Parse(p[4]) : 10;
         Vector2 step = (to - from) * (1f / frames);
         Input.SetMousePosition(from);
-        Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began });
+        if (phone) Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began });
         Input.PressMouse(0);
         Engine.Frame();
         Input.SetAxis("Mouse X", step.x);
@@ -187,7 +188,7 @@ public static class Host
         {
             Vector2 at = from + step * i;
             Input.SetMousePosition(at);
-            Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Moved });
+            if (phone) Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Moved });
             Engine.Frame();
         }
         Input.SetAxis("Mouse X", 0);

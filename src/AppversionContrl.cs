@@ -126,10 +126,15 @@ public class AppversionContrl : MonoBehaviour
             yield return null;
         }
 
-        // On a request error nothing below runs, so checkdone is not called.
+        // On a request error the versions can't be compared, so the app goes on through checkdone,
+        // as it does without a local version file.
         if (www.error != null)
         {
             NoMonoSingleton<MyHelper>.Instance.MyDebugLog("资源版本号请求错误", MyHelper.MsgType.error);
+            if (checkdone != null)
+            {
+                checkdone();
+            }
         }
 
         yield return www;
@@ -168,6 +173,7 @@ public class AppversionContrl : MonoBehaviour
                 }
             }
         }
+        www.Dispose();
     }
 
     /// <summary>

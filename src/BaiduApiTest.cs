@@ -57,7 +57,7 @@ public class BaiduApiTest : MonoBehaviour
 
         int prefix = 0;
         DirectoryInfo folder = new DirectoryInfo(path);
-        // Output numbers follow the order GetFiles returns and restart at 0 on every run.
+        // Each copy is named after the frame number parsed from the file name.
         foreach (FileInfo file in folder.GetFiles())
         {
 
@@ -75,19 +75,19 @@ public class BaiduApiTest : MonoBehaviour
 
                 // Pads to three digits: 7 becomes 007.png, 42 becomes 042.png, 123 stays 123.png,
                 // and from 1000 on names get four digits.
-                if (prefix < 10)
+                if (num < 10)
                 {
                     // File.Copy throws if the target file already exists, so a second run into the
                     // same folder fails.
-                    File.Copy(file.FullName, dstpath + @"\00" + prefix + ".png");
+                    File.Copy(file.FullName, dstpath + @"\00" + num + ".png");
                 }
-                else if (prefix >= 10 && prefix < 100)
+                else if (num >= 10 && num < 100)
                 {
-                    File.Copy(file.FullName, dstpath + @"\0" + prefix + ".png");
+                    File.Copy(file.FullName, dstpath + @"\0" + num + ".png");
                 }
                 else
                 {
-                    File.Copy(file.FullName, dstpath + @"\" + prefix + ".png");
+                    File.Copy(file.FullName, dstpath + @"\" + num + ".png");
                 }
 
                 prefix++;

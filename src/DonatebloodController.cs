@@ -39,8 +39,8 @@ public class DonatebloodController : MonoSingleton<DonatebloodController>
             MonoSingleton<ModelManager>.Instance.Addresource(resourcepath, null, true);
 
             MediaPlayerCtrl ctrl = MonoSingleton<ModelManager>.Instance.Getresource(AssetKeys.Donateblood.ModelKeys.performvideocontainer).GetComponent<MediaPlayerCtrl>();
-            // Both renderers start hidden; only the loop video's renderer is shown, and only when
-            // the first video ends.
+            // Both renderers start hidden; MP4Player shows each one half a second after it starts
+            // playing.
             ctrl.GetComponent<Renderer>().enabled = false;
 
             performVideomp4player = ctrl.gameObject.AddComponent<MP4Player>();

@@ -521,6 +521,7 @@ public class MainController : MonoSingleton<MainController> {
                 doneAction();
             }
         }
+        www.Dispose();
     }
 
     /// <summary>

@@ -49,7 +49,11 @@ public class NoMonoSingleton<T> where T : class,new()
     /// </summary>
     ~NoMonoSingleton()
     {
-        _instance = null;
+        // 只有单例自己被回收时才清空, 别的实例被回收不影响单例
+        if ((object)_instance == this)
+        {
+            _instance = null;
+        }
         Instance = null;
         System.GC.Collect();
     }

@@ -37,6 +37,11 @@ public class SoundRecording : MonoSingleton<SoundRecording>
             length = 输出位置 / (float)samplingrate;
 
         }
+        else if (isRecording)
+        {
+            // 录满最长时间后麦克风已自己停止
+            length = maxRecordingsec;
+        }
         Microphone.End(null);
         if (length <= 0.5f)
         {

@@ -16,6 +16,7 @@ public class SpeechRecognition : MonoSingleton<SpeechRecognition>
 
     public void AddRecognitionlistener(Action<string> listener)
     {
+        listeners.RemoveAll(old => old.Target is UnityEngine.Object && (UnityEngine.Object)old.Target == null);
         listeners.Add(listener);
     }
 

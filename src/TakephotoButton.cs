@@ -46,35 +46,40 @@ public class TakephotoButton : MonoBehaviour {
 		// finished rendering.
 		canvas.enabled = false;
 		yield return new WaitForEndOfFrame();
-		Texture2D screenShot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
-		screenShot.ReadPixels(rect, 0, 0);
-		screenShot.Apply();
-		byte[] bytes = screenShot.EncodeToPNG();
-		string dir = Application.persistentDataPath + "/photoshow";
-		// The file time keeps names distinct between captures.
-		string filename = dir + "/photo" + DateTime.Now.ToFileTime() + ".jpg";
-		//截图保存在相册中
-		if (Application.platform == RuntimePlatform.Android) {
-			dir = "/mnt/sdcard/DCIM/Camera/示例相册";
-			if (!Directory.Exists(dir))
-				Directory.CreateDirectory(dir);
-			filename = dir + "/photo" + DateTime.Now.ToFileTime() + ".jpg";
-			File.WriteAllBytes(filename, bytes);
-		} else if(Application.platform == RuntimePlatform.IPhonePlayer) {
-			if(!Directory.Exists(dir))
-				Directory.CreateDirectory(dir);
-			File.WriteAllBytes(filename, bytes);
-			yield return null;
-			IOSAlbumCamera.iosSaveImageToPhotosAlbum(filename);
-		} else {
-			if(!Directory.Exists(dir)) 
-				Directory.CreateDirectory(dir);
-			filename = dir + "/photo" + DateTime.Now.ToFileTime() + ".jpg";
-			File.WriteAllBytes(filename, bytes);
+		// The canvas comes back even when saving the shot throws.
+		try {
+			Texture2D screenShot = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
+			screenShot.ReadPixels(rect, 0, 0);
+			screenShot.Apply();
+			byte[] bytes = screenShot.EncodeToPNG();
+			Destroy(screenShot);
+			string dir = Application.persistentDataPath + "/photoshow";
+			// The file time keeps names distinct between captures.
+			string filename = dir + "/photo" + DateTime.Now.ToFileTime() + ".png";
+			//截图保存在相册中
+			if (Application.platform == RuntimePlatform.Android) {
+				dir = "/mnt/sdcard/DCIM/Camera/示例相册";
+				if (!Directory.Exists(dir))
+					Directory.CreateDirectory(dir);
+				filename = dir + "/photo" + DateTime.Now.ToFileTime() + ".png";
+				File.WriteAllBytes(filename, bytes);
+			} else if(Application.platform == RuntimePlatform.IPhonePlayer) {
+				if(!Directory.Exists(dir))
+					Directory.CreateDirectory(dir);
+				File.WriteAllBytes(filename, bytes);
+				yield return null;
+				IOSAlbumCamera.iosSaveImageToPhotosAlbum(filename);
+			} else {
+				if(!Directory.Exists(dir)) 
+					Directory.CreateDirectory(dir);
+				filename = dir + "/photo" + DateTime.Now.ToFileTime() + ".png";
+				File.WriteAllBytes(filename, bytes);
+			}
+			yield return new WaitForEndOfFrame();
+			MessageBox.Instance.Show("示例工作室", "图片已保存在本地", 3f, null);
+		} finally {
+			canvas.enabled = true;
 		}
-		yield return new WaitForEndOfFrame();
-		MessageBox.Instance.Show("示例工作室", "图片已保存在本地", 3f, null);
-		canvas.enabled = true;
 	}
 
 	/// <summary>

@@ -142,7 +142,7 @@ public class TeldavexController : MonoSingleton<TeldavexController>
         AddMsggo(uimedaitor);
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         Facade.Instance.RemoveMediator(TeldavexMaincanvasMediator.NAME);
     }
@@ -417,8 +417,8 @@ public class TeldavexController : MonoSingleton<TeldavexController>
 
     void OnShrink()
     {
-        // Unlike enlarge, shrinking waits until the model exists.
-        if (curInfo.building == null)
+        // Like enlarge it needs the lost camera; unlike enlarge it also waits for the model.
+        if (curInfo.building == null || lostcamera == null)
         {
             return;
         }

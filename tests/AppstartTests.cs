@@ -84,7 +84,7 @@ public class AppstartTests
     }
 
     [Fact]
-    public void FailingVersionRequestLogsAndStays()
+    public void FailingVersionRequestLogsAndGoesOnToMain()
     {
         Host.Start("confirm");
         File.Move(Server, Server + ".off");
@@ -92,7 +92,7 @@ public class AppstartTests
         {
             string log = Output.Of(delegate { Launch("0.9"); });
             Assert.Contains("资源版本号请求错误", log);
-            Assert.NotNull(Engine.Find("AppversionContrl"));
+            Assert.NotNull(Engine.Find("MainController"));
             Assert.Null(Engine.Find("MessageBoxConfirm"));
         }
         finally { File.Move(Server + ".off", Server); }
@@ -151,6 +151,15 @@ public class AppstartTests
         Assert.True(shot.LoadImage(File.ReadAllBytes(photos[0])));
         Assert.Equal(Screen.width, shot.width);
         Assert.Equal(Screen.height, shot.height);
+
+        // a shot that can't be saved still brings the canvas back
+        Directory.Delete(Application.persistentDataPath + "/photoshow", true);
+        File.WriteAllText(Application.persistentDataPath + "/photoshow", "");
+        Host.Do("wait 3");
+        Host.Do("click photo canvas/photo btn");
+        Host.Do("wait 0.1");
+        Assert.True(canvas.enabled);
+        Assert.False(Host.Get("MessageBox/messagebox canvas").activeSelf);
     }
 
     [Fact]
@@ -296,9 +305,9 @@ public class AppstartTests
         try
         {
             Host.Start("components");
-            Assert.True(File.Exists(Path.Combine(cwd, Copies + "000.png")));
-            Assert.True(File.Exists(Path.Combine(cwd, Copies + "002.png")));
-            Assert.False(File.Exists(Path.Combine(cwd, Copies + "003.png")));
+            Assert.True(File.Exists(Path.Combine(cwd, Copies + "001.png")));
+            Assert.True(File.Exists(Path.Combine(cwd, Copies + "003.png")));
+            Assert.False(File.Exists(Path.Combine(cwd, Copies + "000.png")));
             Assert.Contains("\"access_token\"", Output.Of(delegate { Host.Do("key A"); Host.Do("wait 0.2"); }));
             token = Path.Combine(Host.WebRoot, "openapi.baidu.com/oauth/2.0/token");
             File.Move(token, token + ".off");

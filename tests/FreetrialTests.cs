@@ -112,7 +112,10 @@ public class FreetrialTests
         RotCameraController rot = Engine.Find("Free Content/lostcamera").GetComponent<RotCameraController>();
         Host.Do("tap 640 360");
         Assert.False(rot.enabled);
-        cube.position = new Vector3(103, 1, 0);
+        // a mouse drag on a Mac, with no touch, moves the model
+        Host.Do("platform OSXEditor");
+        Host.Do("drag 640 360 740 360 5");
+        Assert.True(cube.position.x > 100.5f);
         Host.Do("click Free Content/freetrial canvas/rest");
         Assert.Equal(new Vector3(100, 0, 0), cube.position);
         Assert.True(rot.enabled);
@@ -165,7 +168,7 @@ public class FreetrialTests
         Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(wav, 0, 4));
         Say("lan", 0.8f);
         Assert.Equal(Color.blue, CubeColor());
-        Say("bian");
+        Say("bian", 31);
         Assert.Equal(Color.yellow, CubeColor());
 
         Item("clock");

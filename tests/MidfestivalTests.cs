@@ -181,16 +181,28 @@ public class MidfestivalTests
         Host.Do("lost midfestival");
         Assert.Equal(new Vector3(100, 0, 0), Host.Get("createpwd main canvas").transform.position);
 
-        // the waiting panel stays while the passphrase row is not written
-        string pwdtable = Path.Combine(Environment.GetEnvironmentVariable("RALSARIO_BMOB"), MidTablePassword.TANLE_NAME + ".json");
-        File.Delete(pwdtable);
-        Directory.CreateDirectory(pwdtable);
-        Host.Do("click " + C + "upload btn");
-        Host.Do("type " + Box + "inputfield 无此行");
-        Host.Do("click " + Box + "ok btn");
-        Host.Do("wait 0.5");
-        Assert.NotNull(Engine.Find("waitforupload canvas"));
-        Directory.Delete(pwdtable);
+        // a passphrase row, a user row or a file that is not written ends the upload: no success, back to Normal
+        string bmob = Environment.GetEnvironmentVariable("RALSARIO_BMOB");
+        foreach (string blocked in new[] { MidTablePassword.TANLE_NAME + ".json", MidTableUserData.TANLE_NAME + ".json", "files" })
+        {
+            // a folder where a table file goes, a file where the files folder goes
+            string path = Path.Combine(bmob, blocked);
+            bool folder = Directory.Exists(path);
+            if (folder) Directory.Move(path, path + ".kept"); else File.Move(path, path + ".kept");
+            if (folder) File.WriteAllText(path, ""); else Directory.CreateDirectory(path);
+            Host.Do("click " + C + "upload btn");
+            Host.Do("type " + Box + "inputfield 无此行" + blocked.Length);
+            Host.Do("click " + Box + "ok btn");
+            Host.Do("wait 0.5");
+            Assert.Null(Engine.Find("waitforupload canvas"));
+            Assert.Contains("失败", Message());
+            Host.Do("wait 2");
+            Record();
+            Assert.Equal("录音结束是否进行保存", Confirm());
+            Host.Do("click MessageBoxConfirm/messageboxconfirm canvas/buttons/right btn");
+            if (folder) { File.Delete(path); Directory.Move(path + ".kept", path); }
+            else { Directory.Delete(path); File.Move(path + ".kept", path); }
+        }
     }
 
     [Fact]
@@ -257,7 +269,15 @@ public class MidfestivalTests
         Host.Do("found midfestival");
         Assert.Null(Engine.Find("text container"));
         Host.Do("lost midfestival");
-        Input("花好月圆");
+        Host.Do("click " + I + "inputpwd btn");
+        Host.Do("type " + I + "inputbox mask panel/inputbox 花好月圆");
+        // OK pressed twice before the answer: one download
+        Assert.DoesNotContain("ERROR", Output.Of(delegate
+        {
+            Host.Do("click " + I + "inputbox mask panel/ok btn");
+            Host.Do("click " + I + "inputbox mask panel/ok btn");
+            Host.Do("wait 0.3");
+        }));
         Assert.Equal("信息获取完毕,请扫描识别卡进行体验", Message());
         Assert.False(Host.Get(I + "download mask panel").activeSelf);
         string dir = Folder + "/download/花好月圆";

@@ -191,6 +191,15 @@ public class SinglepackageTests
         Assert.Equal("libaitang", Clip("introclip").clip.name);
         Assert.True(Clip("introclip").isPlaying);
         Assert.False(Clip("introclip").mute);
+
+        // another mark found while the last frame's model still loads: that model is dropped
+        Host.Do("found anxianlou");
+        Host.Do("wait 0.1");
+        Host.Do("found tianzhu");
+        Host.Do("wait 0.3");
+        Assert.Null(Model("anxianlou"));
+        Assert.Same(Host.Get("tianzhu").transform, Model("tianzhu").parent);
+        Assert.Equal("tianzhu", Clip("introclip").clip.name);
     }
 
     [Fact]

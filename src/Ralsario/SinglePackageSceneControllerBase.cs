@@ -220,10 +220,17 @@ namespace Ralsario
             {
                 string assetName = abmodelnameprefix + currentmarkname;
                 string resroucepath = assetpathrootfolder + "/" + modelpathprefix + "/" + abmodelrootfolder + "/" + assetName;
+                string markname = currentmarkname;
                 // The marker may be lost before this callback runs, so the tracker status is
-                // checked here and the lost pose applied right away.
+                // checked here and the lost pose applied right away. A model whose mark was
+                // replaced by another one meanwhile is dropped.
                 MonoSingleton<ModelManager>.Instance.AddresourceAsync(resroucepath, currentMark, false, (go) =>
                 {
+                    if (!markname.Equals(currentmarkname))
+                    {
+                        MonoSingleton<ModelManager>.Instance.Removeresource(go.name);
+                        return;
+                    }
                     currentModel = go;
                     // Stores the pose relative to the marker so SetFoundtransform can restore it
                     // when the marker is found again.

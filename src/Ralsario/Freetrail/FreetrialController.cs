@@ -185,7 +185,10 @@ namespace Ralsario.Freetrail
                         curGo = go;
                         // The look point stays at the model's spawn position; OnClickRest moves
                         // the model back to it and the camera orbits it.
-                        cameraLookPoint = new GameObject("cameraLookPoint").transform;
+                        if (cameraLookPoint == null)
+                        {
+                            cameraLookPoint = new GameObject("cameraLookPoint").transform;
+                        }
                         cameraLookPoint.position = curGo.transform.position;
                         //组合模型动画逻辑
                         curGo.GetComponent<FreetrialModelbase>().ColliderCheck();
@@ -204,8 +207,8 @@ namespace Ralsario.Freetrail
                             //添加到状态管理类
                             MonoSingleton<StateMgr>.Instance.AddState(curGo.GetComponentInChildren<FreetrialmodelState3>());
                         }
-                        // The new model's handler is added to speech recognition; handlers of
-                        // earlier models are not removed here.
+                        // The new model's handler is added to speech recognition, which drops the
+                        // handlers of destroyed models.
                         MonoSingleton<SpeechRecognition>.Instance.AddRecognitionlistener(curGo.GetComponent<FreetrialModelbase>().OnRecognitionend);
                         ControlModel();
                         progress = false;

@@ -100,14 +100,14 @@ namespace Ralsario.Freetrail
         {
             float x1 = 0;
             float y1 = 0;
-            if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
+            if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Input.touchCount == 0)
             {
                 x1 = Input.mousePosition.x;
                 y1 = Input.mousePosition.y;
             }
             else
             {
-                // Away from Windows a touch is assumed; with no touch, touches[0] throws.
+                // Away from Windows the first touch is used, and the mouse when there is no touch.
                 x1 = Input.touches[0].position.x;
                 y1 = Input.touches[0].position.y;
             }

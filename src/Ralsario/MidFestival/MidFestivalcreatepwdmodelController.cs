@@ -32,7 +32,7 @@ namespace Ralsario.MidFestival
         private   string character = string.Empty;
         /// <summary>
         /// While this is Upload, tracking changes, recording and preview are ignored until the
-        /// success message's callback sets Normal again.
+        /// success message's callback, or a failed upload, sets Normal again.
         /// </summary>
         private   CreatrpwdStatus   curreatepwdStatus    = CreatrpwdStatus.Normal;
 
@@ -294,10 +294,10 @@ namespace Ralsario.MidFestival
             isrecorduploadsuccess   =   false;
             MidFestivalFilehelper.Instance.UploadRecord(bmob, delegate (UploadCallbackData rep, BmobException exp)
             {
-                // On failure the flag stays false, so the watcher keeps waiting and the state
-                // stays Upload.
+                // On failure the upload ends and the state goes back to Normal.
                 if(exp != null)
                 {
+                    OnUploadfailed();
                     MessageBox.Instance.Show("示例工作室", "上传录音文件失败", 2);
                     return;
                 }
@@ -315,6 +315,7 @@ namespace Ralsario.MidFestival
                 {
                     if(exp != null)
                     {
+                        OnUploadfailed();
                         MessageBox.Instance.Show("示例工作室", "上传字符失败", 2);
                         return;
                     }
@@ -354,6 +355,17 @@ namespace Ralsario.MidFestival
         }
 
         /// <summary>
+        /// A failed upload or row write stops both waits, removes the waiting canvas and returns to
+        /// Normal, so the user can try again.
+        /// </summary>
+        private void    OnUploadfailed()
+        {
+            StopAllCoroutines();
+            MonoSingleton<UIManager>.Instance.Removeresource(AssetKeys.Midautumn.UIKeys.waitforuploadcanvas);
+            curreatepwdStatus   =   CreatrpwdStatus.Normal;
+        }
+
+        /// <summary>
         /// Inserts the user row, which holds both file URLs, and then the passphrase row. Each row's
         /// success is recorded in its flag.
         /// </summary>
@@ -366,6 +378,8 @@ namespace Ralsario.MidFestival
                 if(exp != null)
                 {
                     MyHelper.Instance.MyDebugLog("用户表写入数据库失败:" + exp, MyHelper.MsgType.error);
+                    OnUploadfailed();
+                    MessageBox.Instance.Show("示例工作室", "上传失败", 2);
                     return;
                 }
                 MyHelper.Instance.MyDebugLog("用户表写入数据库成功");
@@ -378,6 +392,8 @@ namespace Ralsario.MidFestival
                     if(exp != null)
                     {
                         MyHelper.Instance.MyDebugLog("口令data写入数据库失败:" + exp, MyHelper.MsgType.error);
+                        OnUploadfailed();
+                        MessageBox.Instance.Show("示例工作室", "上传失败", 2);
                         return;
                     }
                     MyHelper.Instance.MyDebugLog("口令 data写入数据库成功");

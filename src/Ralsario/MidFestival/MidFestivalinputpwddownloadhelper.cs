@@ -61,6 +61,11 @@ namespace Ralsario.MidFestival
         /// </summary>
         public void   BeginDownload(MidTableUserData curUserdata)
         {
+            // 上一次的下载还没完成时不再开始新的下载
+            if(dldevice != null)
+            {
+                return;
+            }
             pwdfolder   =   curUserdata.pwdvalue;                           // 存储下载信息的文件夹
             filepath    =   rootpath + "/" + pwdfolder;                     // 存储下载信息的文件路径
             if(!IsInsideRoot(filepath))

@@ -10,13 +10,13 @@ namespace Ralsario.Wanguobuilding
     {
         public override void Initcontainerclip()
         {
-            intromp3path = "wanguobuilding\\clips\\wanguobuilding\\introduce\\clipswanguobuildingintroduce";
+            containermp3path = "wanguobuilding\\clips\\wanguobuilding\\frame\\clipswanguobuildingframe";
             base.Initcontainerclip();
         }
 
         public override void Initintroclip()
         {
-            containermp3path = "wanguobuilding\\clips\\wanguobuilding\\frame\\clipswanguobuildingframe";
+            intromp3path = "wanguobuilding\\clips\\wanguobuilding\\introduce\\clipswanguobuildingintroduce";
             base.Initintroclip();
         }
     }
