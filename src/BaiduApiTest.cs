@@ -55,7 +55,6 @@ public class BaiduApiTest : MonoBehaviour
         string path = "F:\\Work\\Big智游侠资源\\献血\\序列帧";
         string dstpath = @"C:\Users\Administrator\Desktop\05";
 
-        int prefix = 0;
         DirectoryInfo folder = new DirectoryInfo(path);
         // Each copy is named after the frame number parsed from the file name.
         foreach (FileInfo file in folder.GetFiles())
@@ -90,7 +89,6 @@ public class BaiduApiTest : MonoBehaviour
                     File.Copy(file.FullName, dstpath + @"\" + num + ".png");
                 }
 
-                prefix++;
             }
         }
     }
