@@ -146,11 +146,10 @@ public class AppversionContrl : MonoBehaviour
             {
                 string versionfromurl = www.text;
 
-                // Despite its name, isnewVersion is true when the versions match and no update is
-                // needed. Example: local "1.2" and server "1.2\n" match after Trim.
-                bool isnewVersion = versionfromurl.Trim().Equals(version) ? true : false;
+                // Example: local "1.2" and server "1.2\n" match after Trim, and no update is needed.
+                bool issameVersion = versionfromurl.Trim().Equals(version) ? true : false;
 
-                if (!isnewVersion)
+                if (!issameVersion)
                 {
                     NoMonoSingleton<MyHelper>.Instance.MyDebugLog("需要更新资源", MyHelper.MsgType.normal);
                     // Update opens the download page, then saves the server version locally and

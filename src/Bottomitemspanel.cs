@@ -16,7 +16,7 @@ public class Bottomitemspanel : MonoSingleton<Bottomitemspanel>
     /// <summary>
     /// Only the cell width is used; grid spacing and padding are not added to the sizes below.
     /// </summary>
-    private float itemcellWith
+    private float itemcellWidth
     {
         get
         {
@@ -47,7 +47,7 @@ public class Bottomitemspanel : MonoSingleton<Bottomitemspanel>
     private BottomitemDataProxy itemProxy;
 
 
-    public void Setitem(int tatal)
+    public void Setitem(int total)
     {
         if (itemProxy == null)
         {
@@ -55,7 +55,7 @@ public class Bottomitemspanel : MonoSingleton<Bottomitemspanel>
         }
         // Old items are destroyed first because Getitemdata appends to the shared list.
         itemProxy.Model.Clearitemdata();
-        List<GameObject> container = itemProxy.Model.Getitemdata(tatal);
+        List<GameObject> container = itemProxy.Model.Getitemdata(total);
 
         if (rectTransform == null)
         {
@@ -69,20 +69,20 @@ public class Bottomitemspanel : MonoSingleton<Bottomitemspanel>
 
         // Content width covers every item. Example: 8 items at width 100 give content 800 and
         // viewport 600; 4 items give 400 for both.
-        tmpsize.x = container.Count * itemcellWith;
+        tmpsize.x = container.Count * itemcellWidth;
 
         if (container.Count > showItemnum)
         {
-            scrollviewsize.x = showItemnum * itemcellWith;
+            scrollviewsize.x = showItemnum * itemcellWidth;
         }
         else
         {
-            scrollviewsize.x = container.Count * itemcellWith;
+            scrollviewsize.x = container.Count * itemcellWidth;
         }
         rectTransform.sizeDelta = tmpsize;
         scrollviewTransform.sizeDelta = scrollviewsize;
 
-        // tatal must not exceed the current category's sprite count, or arr[i] is out of range.
+        // total must not exceed the current category's sprite count, or arr[i] is out of range.
         for (int i = 0; i < container.Count; i++)
         {
             // false keeps local layout values rather than the world position, so the grid places

@@ -47,7 +47,7 @@ public class MainbtnsPanel : MonoSingleton<MainbtnsPanel> {
     /// <summary>
     /// 按钮图片集合
     /// </summary>
-    private List<Image> btnIMAGEs = new List<Image>();
+    private List<Image> btnImages = new List<Image>();
 
     /// <summary>
     /// 是否处理中
@@ -85,11 +85,11 @@ public class MainbtnsPanel : MonoSingleton<MainbtnsPanel> {
 
         // This order fixes the indices used in SetMainBtnsprite: 0 AR free, 1 VR free, 2 product
         // try, 3 enterprise, 4 technique.
-        btnIMAGEs.Add(arfreebtnimage);
-        btnIMAGEs.Add(vrfreebtnbg);
-        btnIMAGEs.Add(producttryimage);
-        btnIMAGEs.Add(enterpriseimage);
-        btnIMAGEs.Add(techniquebtnimage);
+        btnImages.Add(arfreebtnimage);
+        btnImages.Add(vrfreebtnbg);
+        btnImages.Add(producttryimage);
+        btnImages.Add(enterpriseimage);
+        btnImages.Add(techniquebtnimage);
 
     }
 
@@ -98,38 +98,38 @@ public class MainbtnsPanel : MonoSingleton<MainbtnsPanel> {
         // The caller must update curEnv afterwards. ENV.None matches no case.
         switch (NoMonoSingleton<Global>.Instance.curEnv) {
             case ENV.FreeAR:
-                btnIMAGEs[0].sprite = ss["ar free"];
+                btnImages[0].sprite = ss["ar free"];
                 break;
             case ENV.FreeVR:
-                btnIMAGEs[1].sprite = ss["vr free"];
+                btnImages[1].sprite = ss["vr free"];
                 break;
             case ENV.Producttry:
-                btnIMAGEs[2].sprite = ss["product try"];
+                btnImages[2].sprite = ss["product try"];
                 break;
             case ENV.Enterprise:
-                btnIMAGEs[3].sprite = ss["enterprise"];
+                btnImages[3].sprite = ss["enterprise"];
                 break;
             case ENV.Technique:
-                btnIMAGEs[4].sprite = ss["technique show"];
+                btnImages[4].sprite = ss["technique show"];
                 break;
 
         }
         // Marks the newly selected button with its "-lock" sprite.
         switch (nextEnv) {
             case ENV.FreeAR:
-                btnIMAGEs[0].sprite = ss["ar free-lock"];
+                btnImages[0].sprite = ss["ar free-lock"];
                 break;
             case ENV.FreeVR:
-                btnIMAGEs[1].sprite = ss["vr free-lock"];
+                btnImages[1].sprite = ss["vr free-lock"];
                 break;
             case ENV.Producttry:
-                btnIMAGEs[2].sprite = ss["product try-lock"];
+                btnImages[2].sprite = ss["product try-lock"];
                 break;
             case ENV.Enterprise:
-                btnIMAGEs[3].sprite = ss["enterprise-lock"];
+                btnImages[3].sprite = ss["enterprise-lock"];
                 break;
             case ENV.Technique:
-                btnIMAGEs[4].sprite = ss["technique show-lock"];
+                btnImages[4].sprite = ss["technique show-lock"];
                 break;
         }
     }
@@ -148,7 +148,7 @@ public class MainbtnsPanel : MonoSingleton<MainbtnsPanel> {
         Vector2 tarpos = Vector2.zero;
         // Slide distance is the first button's width plus 8. Example: width 120 moves 128 units,
         // right to hide and left to show.
-        float snapx = btnIMAGEs[0].rectTransform.sizeDelta.x;
+        float snapx = btnImages[0].rectTransform.sizeDelta.x;
         float numx = -8f;
         if (curmainbtnstatus.Equals(MainBTNStatus.Hide))
         {

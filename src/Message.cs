@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class Message
 {
-    public Message(GameObject sender, object parma)
+    public Message(GameObject sender, object param)
     {
         this.sender = sender;
-        this.parma = parma;
+        this.param = param;
     }
 
     /// <summary>
     /// sender stays null with this constructor.
     /// </summary>
-    public Message(object parma)
+    public Message(object param)
     {
-        this.parma = parma;
+        this.param = param;
     }
 
     public GameObject sender { get; set; }
@@ -21,5 +21,5 @@ public class Message
     /// <summary>
     /// Untyped payload; receivers must cast it.
     /// </summary>
-    public object parma { get; set; }
+    public object param { get; set; }
 }

@@ -14,7 +14,7 @@ public class MidFestivalinputpwdmaincanvasMediator : Mediator
 
     private UnityAction     inputpwdbtndelegate;
     private UnityAction     okdelegate;
-    private UnityAction     closegate;
+    private UnityAction     closedelegate;
     private UnityAction     backdelegate;
 
     private UnityAction<string>     inputenddelegate;       // 输入结束回调
@@ -71,9 +71,9 @@ public class MidFestivalinputpwdmaincanvasMediator : Mediator
     private void   ClosebtnEvent()
     {
         // 点击关闭按钮回调
-        if(closegate != null)
+        if(closedelegate != null)
         {
-            closegate();
+            closedelegate();
         }
     }
 
@@ -91,11 +91,11 @@ public class MidFestivalinputpwdmaincanvasMediator : Mediator
     /// The handlers read these fields when an event fires, so this can be called before or after
     /// registration.
     /// </summary>
-    public   void   RegisterViewevent(UnityAction inputpwdbtndelegate, UnityAction okdelegate, UnityAction closegate, UnityAction  backdelegate, UnityAction<string> inputenddelegate)
+    public   void   RegisterViewevent(UnityAction inputpwdbtndelegate, UnityAction okdelegate, UnityAction closedelegate, UnityAction  backdelegate, UnityAction<string> inputenddelegate)
     {
         this.inputpwdbtndelegate   =   inputpwdbtndelegate;
         this.okdelegate            =   okdelegate;
-        this.closegate             =   closegate;
+        this.closedelegate         =   closedelegate;
         this.backdelegate          =   backdelegate;
         this.inputenddelegate      =   inputenddelegate;
     }

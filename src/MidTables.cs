@@ -11,7 +11,7 @@ using cn.bmob.io;
 /// </summary>
 public class MidTablePassword : BmobTable
 {
-    public static string TANLE_NAME = "Table_Password";
+    public static string TABLE_NAME = "Table_Password";
 
     public string pwdvalue { get; set; }
     public override void readFields(BmobInput input)
@@ -32,7 +32,7 @@ public class MidTablePassword : BmobTable
 /// </summary>
 public class MidTableUserData : BmobTable
 {
-    public static string TANLE_NAME = "Table_UserData";
+    public static string TABLE_NAME = "Table_UserData";
 
     public string pwdvalue { get; set; }
 

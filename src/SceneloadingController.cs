@@ -33,7 +33,7 @@ public class SceneloadingController : MonoSingleton<SceneloadingController> {
     public void Enter(string scene, LoadingTYPE loadingType = LoadingTYPE.twoD)
     {
         // Must run first: SetLoadingPercentage writes to the progress_text this step finds.
-        EnviornmentInit(loadingType);
+        EnvironmentInit(loadingType);
         // 初始化部分环境
         StartCoroutine(StartLoading(scene));
     }
@@ -80,7 +80,7 @@ public class SceneloadingController : MonoSingleton<SceneloadingController> {
         progress_text.text = "请稍候:" + progress.ToString() + "%...";
     }
 
-    private void EnviornmentInit(LoadingTYPE loadingType)
+    private void EnvironmentInit(LoadingTYPE loadingType)
     {
         // 按情况判断是哪种类型的加载界面  2D或者3D的
         string rootpreuipath = loadingType == LoadingTYPE.twoD ? twoDLoadingUIRootPre_path : threeDLoadingUIRootPre_path;

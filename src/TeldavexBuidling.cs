@@ -106,13 +106,13 @@ public class TeldavexBuidling : MonoBehaviour, TeldavexIMsg
 
     public void PlayAnima()
     {
-        float offsetX = 20;
+        float offsetY = 20;
         Vector3 build = ground.localPosition;
         Vector3 originepos = build;
         float restoredur = 2;
         // The 20-unit drop height is divided by GL_WG scale; at scale 0.5 it becomes 40 local
         // units.
-        offsetX = 20 / teldavex.localScale.x;
+        offsetY = 20 / teldavex.localScale.x;
         foreach (Transform build_t in teldavex)
         {
             build = build_t.localPosition;
@@ -120,7 +120,7 @@ public class TeldavexBuidling : MonoBehaviour, TeldavexIMsg
             buildoriginepos.Enqueue(build);
 
             originepos = build;
-            originepos.y += offsetX;
+            originepos.y += offsetY;
             build_t.localPosition = originepos;
             // Each piece drops to the origin, then spreads to its saved position; staggering
             // lengthens each drop by 0.2s, starting at 2s.

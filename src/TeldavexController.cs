@@ -114,7 +114,7 @@ public class TeldavexController : MonoSingleton<TeldavexController>
     /// <summary>
     /// ui
     /// </summary>
-    TeldavexMaincanvasMediator uimedaitor;
+    TeldavexMaincanvasMediator uimediator;
 
     /// <summary>
     /// 告诉外界此时需要开始执行容器的OnVideoEnd方法
@@ -133,13 +133,13 @@ public class TeldavexController : MonoSingleton<TeldavexController>
         // mediator gets null.
         curInfo = new Info() { mp4 = null, building = null, singlebuilding = null };
         TeldavexMaincanvas uicanvas = GameObject.FindObjectOfType<TeldavexMaincanvas>();
-        uimedaitor = new TeldavexMaincanvasMediator(uicanvas);
-        uimedaitor.AddBtnListener(OnClick_Showguling, OnClick_gongyishebtn);
+        uimediator = new TeldavexMaincanvasMediator(uicanvas);
+        uimediator.AddBtnListener(OnClick_Showguling, OnClick_gongyishebtn);
 
         // Both message receivers are registered here, so SendMsg reaches the handler and the UI
         // mediator from then on.
         AddMsggo(new GameObject("TeldavexMsghandle").AddComponent<TeldavexMsghandle>());
-        AddMsggo(uimedaitor);
+        AddMsggo(uimediator);
     }
 
     private void OnDestroy()
@@ -160,8 +160,8 @@ public class TeldavexController : MonoSingleton<TeldavexController>
 
     private void OnClick_gongyishebtn()
     {
-        uimedaitor.Stopmovie();
-        uimedaitor.Showguling(true);
+        uimediator.Stopmovie();
+        uimediator.Showguling(true);
         EnableVuforiaTracker(true);
         Getgesture().enabled = true;
         mp4controller.Playmovie();
@@ -175,8 +175,8 @@ public class TeldavexController : MonoSingleton<TeldavexController>
         mp4controller.Stopmovie();
         EnableVuforiaTracker(false);
         Getgesture().enabled = false;
-        uimedaitor.Showguling(false);
-        uimedaitor.Playmovie();
+        uimediator.Showguling(false);
+        uimediator.Playmovie();
     }
 
     //发现

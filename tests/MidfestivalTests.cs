@@ -183,7 +183,7 @@ public class MidfestivalTests
 
         // a passphrase row, a user row or a file that is not written ends the upload: no success, back to Normal
         string bmob = Environment.GetEnvironmentVariable("RALSARIO_BMOB");
-        foreach (string blocked in new[] { MidTablePassword.TANLE_NAME + ".json", MidTableUserData.TANLE_NAME + ".json", "files" })
+        foreach (string blocked in new[] { MidTablePassword.TABLE_NAME + ".json", MidTableUserData.TABLE_NAME + ".json", "files" })
         {
             // a folder where a table file goes, a file where the files folder goes
             string path = Path.Combine(bmob, blocked);
@@ -320,8 +320,8 @@ public class MidfestivalTests
         string file = Path.Combine(Host.NewFolder("file"), "midfestival-test.txt");
         File.WriteAllText(file, "越界");
         string url = "file://" + file;
-        MidFestivalFilehelper.Instance.InsetData(MidFestivalController.Instance.Providebmob(), MidTableUserData.TANLE_NAME, new MidTableUserData { pwdvalue = "../../越界", characterurl = url, recordurl = url }, (r, e) => { });
-        MidFestivalFilehelper.Instance.InsetData(MidFestivalController.Instance.Providebmob(), MidTablePassword.TANLE_NAME, new MidTablePassword { pwdvalue = "../../越界" }, (r, e) => { });
+        MidFestivalFilehelper.Instance.InsetData(MidFestivalController.Instance.Providebmob(), MidTableUserData.TABLE_NAME, new MidTableUserData { pwdvalue = "../../越界", characterurl = url, recordurl = url }, (r, e) => { });
+        MidFestivalFilehelper.Instance.InsetData(MidFestivalController.Instance.Providebmob(), MidTablePassword.TABLE_NAME, new MidTablePassword { pwdvalue = "../../越界" }, (r, e) => { });
         Host.Do("wait 0.1");
 
         Input("../../越界");

@@ -105,7 +105,7 @@ namespace Ralsario
         /// Counts gesture callbacks modulo 60 so that only every second callback changes the scale,
         /// halving the zoom speed.
         /// </summary>
-        int zoomreslut;
+        int zoomresult;
         float ratio;
         public virtual void Awake()
         {
@@ -219,12 +219,12 @@ namespace Ralsario
             if (currentModel == null)
             {
                 string assetName = abmodelnameprefix + currentmarkname;
-                string resroucepath = assetpathrootfolder + "/" + modelpathprefix + "/" + abmodelrootfolder + "/" + assetName;
+                string resourcepath = assetpathrootfolder + "/" + modelpathprefix + "/" + abmodelrootfolder + "/" + assetName;
                 string markname = currentmarkname;
                 // The marker may be lost before this callback runs, so the tracker status is
                 // checked here and the lost pose applied right away. A model whose mark was
                 // replaced by another one meanwhile is dropped.
-                MonoSingleton<ModelManager>.Instance.AddresourceAsync(resroucepath, currentMark, false, (go) =>
+                MonoSingleton<ModelManager>.Instance.AddresourceAsync(resourcepath, currentMark, false, (go) =>
                 {
                     if (!markname.Equals(currentmarkname))
                     {
@@ -321,9 +321,9 @@ namespace Ralsario
             {
                 return;
             }
-            zoomreslut++;
-            zoomreslut %= 60;
-            if (zoomreslut % 2 == 0)
+            zoomresult++;
+            zoomresult %= 60;
+            if (zoomresult % 2 == 0)
             {
                 // Scale stays uniform and steps by 0.05 within 0.5 to 2.0; x is read as the
                 // current scale, so non-uniform model scales are flattened.
@@ -338,9 +338,9 @@ namespace Ralsario
             {
                 return;
             }
-            zoomreslut++;
-            zoomreslut %= 60;
-            if (zoomreslut % 2 == 0)
+            zoomresult++;
+            zoomresult %= 60;
+            if (zoomresult % 2 == 0)
             {
                 ratio = currentModel.transform.localScale.x - 0.05f;
                 ratio = Mathf.Clamp(ratio, 0.5f, 2.0f);

@@ -26,7 +26,7 @@ namespace Ralsario
         /// 静音按钮
         /// </summary>
         public Button suona;
-        private Image suinaImane;
+        private Image suonaImage;
 
         /// <summary>
         /// 拍照按钮
@@ -137,11 +137,11 @@ namespace Ralsario
             {
                 return;
             }
-            if (suinaImane == null)
+            if (suonaImage == null)
             {
-                suinaImane = suona.GetComponent<Image>();
+                suonaImage = suona.GetComponent<Image>();
             }
-            suinaImane.enabled = enable;
+            suonaImage.enabled = enable;
         }
     }
 }

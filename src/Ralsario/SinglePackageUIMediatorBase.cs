@@ -76,14 +76,14 @@ public class SinglePackageUIMediatorBase : Mediator, IMediator
 
         string assetpath = assetrootpath + "/" + introduceassetrelativepath + "/" + introduceassetname;
 
-        Sprite introducespirte = MonoSingleton<LoaderCtrl>.Instance.GetAsset<Sprite>(assetpath, false);
+        Sprite introducesprite = MonoSingleton<LoaderCtrl>.Instance.GetAsset<Sprite>(assetpath, false);
 
         assetpath = assetrootpath + "/" + ringassetrelativepath + "/" + ringassetname;
 
-        Sprite ringspirte = MonoSingleton<LoaderCtrl>.Instance.GetAsset<Sprite>(assetpath, false);
+        Sprite ringsprite = MonoSingleton<LoaderCtrl>.Instance.GetAsset<Sprite>(assetpath, false);
         assetpath = string.Empty;
         assetpath = null;
-        View.Setintroduce(ringspirte, introducespirte);
+        View.Setintroduce(ringsprite, introducesprite);
     }
     public void OnClick_Closeintroduce()
     {

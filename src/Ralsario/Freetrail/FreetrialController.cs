@@ -79,7 +79,7 @@ namespace Ralsario.Freetrail
         /// <summary>
         /// 特效canvs
         /// </summary>
-        Component freetialeffectcanvas;
+        Component freetrialeffectcanvas;
         /// <summary>
         /// 特效接收者
         /// </summary>
@@ -95,7 +95,7 @@ namespace Ralsario.Freetrail
         /// Wraps at 60 and only every second gesture callback changes the scale, so a pinch grows
         /// or shrinks the model at half the callback rate.
         /// </summary>
-        int g_result;
+        int gesNum;
 
         private void Start()
         {
@@ -128,11 +128,11 @@ namespace Ralsario.Freetrail
                 progress = true;
                 MessageBox.Instance.Show("示例工作室", "点击屏幕会有意想不到的惊喜哟", 1.0f, () =>
                 {
-                    if (freetialeffectcanvas == null)
+                    if (freetrialeffectcanvas == null)
                     {
                         string path = "prefabs/UI/lobby/freetrial/" + AssetKeys.Freetrial.UIKeys.freetrialeffectcanvas;
                         MonoSingleton<UIManager>.Instance.Addresource(path, null, true);
-                        freetialeffectcanvas = MonoSingleton<UIManager>.Instance.Getresource(AssetKeys.Freetrial.UIKeys.freetrialeffectcanvas);
+                        freetrialeffectcanvas = MonoSingleton<UIManager>.Instance.Getresource(AssetKeys.Freetrial.UIKeys.freetrialeffectcanvas);
                         // Only the blackhole effect exists, so one observer serves every effect.
                         if (null == blackholeobserver)  //默认只有黑洞效果
                         {
@@ -140,11 +140,11 @@ namespace Ralsario.Freetrail
                         }
                         // Listening is registered only on the first creation; later visits just
                         // reactivate the canvas and keep the same listener.
-                        freetialeffectcanvas.GetComponentInChildren<FreetrialEffectinputtable>().AddListener(blackholeobserver);
+                        freetrialeffectcanvas.GetComponentInChildren<FreetrialEffectinputtable>().AddListener(blackholeobserver);
                     }
                     else
                     {
-                        freetialeffectcanvas.gameObject.SetActive(true);
+                        freetrialeffectcanvas.gameObject.SetActive(true);
                     }
                     // progress stays set one second after the message closes, so taps made while
                     // it fades cannot start another load.
@@ -386,8 +386,8 @@ namespace Ralsario.Freetrail
             }
             // Example: from scale 1.0, ten enlarge callbacks give five steps of 0.05, a scale of
             // 1.25; the result is clamped to the range 0.5 to 2.3.
-            g_result = (g_result + 1) % 60;
-            if (g_result % 2 == 0)
+            gesNum = (gesNum + 1) % 60;
+            if (gesNum % 2 == 0)
             {
                 float temp = curGo.transform.localScale.x + 0.05f;
                 temp = Mathf.Clamp(temp, 0.5f, 2.3f);
@@ -401,8 +401,8 @@ namespace Ralsario.Freetrail
             {
                 return;
             }
-            g_result = (g_result + 1) % 60;
-            if (g_result % 2 == 0)
+            gesNum = (gesNum + 1) % 60;
+            if (gesNum % 2 == 0)
             {
                 float temp = curGo.transform.localScale.x - 0.05f;
                 temp = Mathf.Clamp(temp, 0.5f, 2.3f);
@@ -430,7 +430,7 @@ namespace Ralsario.Freetrail
 
         public void Cleareffect()
         {
-            if (freetialeffectcanvas == null)
+            if (freetrialeffectcanvas == null)
             {
                 return;
             }
@@ -445,7 +445,7 @@ namespace Ralsario.Freetrail
                 }
             }
             tempeffects.Clear();
-            freetialeffectcanvas.gameObject.SetActive(false);
+            freetrialeffectcanvas.gameObject.SetActive(false);
             if (!cureffectname.Equals(string.Empty))
             {
                 MonoSingleton<ModelManager>.Instance.Removeresource(cureffectname);

@@ -135,7 +135,7 @@ namespace Ralsario.MidFestival
         /// </summary>
         public void Querypwdwordexit(string pwdword, Action<bool> doneAction)
         {
-            NetWorkManager.Instance.QueryData<MidTablePassword>(bmob, MidTablePassword.TANLE_NAME, "pwdvalue", pwdword, delegate (QueryCallbackData<MidTablePassword> rep, BmobException exp)
+            NetWorkManager.Instance.QueryData<MidTablePassword>(bmob, MidTablePassword.TABLE_NAME, "pwdvalue", pwdword, delegate (QueryCallbackData<MidTablePassword> rep, BmobException exp)
             {
                 if (exp != null)
                 {
@@ -149,7 +149,7 @@ namespace Ralsario.MidFestival
 
         public void QueryUsedatabypwdword(string pwdword, BmobCallback<QueryCallbackData<MidTableUserData>> querycallback)
         {
-            NetWorkManager.Instance.QueryData<MidTableUserData>(bmob, MidTableUserData.TANLE_NAME, "pwdvalue", pwdword, querycallback);
+            NetWorkManager.Instance.QueryData<MidTableUserData>(bmob, MidTableUserData.TABLE_NAME, "pwdvalue", pwdword, querycallback);
         }
         #endregion
 

@@ -34,7 +34,7 @@ namespace Ralsario.MidFestival
         /// While this is Upload, tracking changes, recording and preview are ignored until the
         /// success message's callback, or a failed upload, sets Normal again.
         /// </summary>
-        private   CreatrpwdStatus   curreatepwdStatus    = CreatrpwdStatus.Normal;
+        private   CreatepwdStatus   curcreatepwdStatus    = CreatepwdStatus.Normal;
 
         private   Canvas  createpwdCanvas;
 
@@ -92,7 +92,7 @@ namespace Ralsario.MidFestival
         public   void  OnFound()
         {
             // 上传过程中禁止进行操作
-            if(curreatepwdStatus == CreatrpwdStatus.Upload)
+            if(curcreatepwdStatus == CreatepwdStatus.Upload)
             {
                 return;
             }
@@ -136,7 +136,7 @@ namespace Ralsario.MidFestival
 
             // Replays the current state's visuals, so finding the card again in Preview restarts
             // the audio and the typing.
-            OnFoundcreatepwdmodelStatusAction(curreatepwdStatus);
+            OnFoundcreatepwdmodelStatusAction(curcreatepwdStatus);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Ralsario.MidFestival
         /// </summary>
         private void   OnClickuploadbtn()
         {
-            if(curreatepwdStatus == CreatrpwdStatus.Preview)
+            if(curcreatepwdStatus == CreatepwdStatus.Preview)
             {
                 MessageBoxConfirm.Instance.Show("预览状态无法上传，是否进行预览解锁", "是", "否",
                     delegate
@@ -175,14 +175,14 @@ namespace Ralsario.MidFestival
                 OnClick_PwdOK(delegate
                 {
                     // 更改用户口令
-                    string   oldpwd   =   MessageBoxInputfield.Instance.GetInputboxstr();
+                    string   pwd   =   MessageBoxInputfield.Instance.GetInputboxstr();
                     // The same passphrase keys both the user row and the passphrase row.
-                    pwddata.pwdvalue  =  userdata.pwdvalue   =   oldpwd;
+                    pwddata.pwdvalue  =  userdata.pwdvalue   =   pwd;
 
                     MessageBoxInputfield.Instance.Hide();
                     StartCoroutine(Waitforuploaddone());
                 });
-            }, OnClick_CreaterodomCNWord);
+            }, OnClick_CreaterandomCNWord);
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Ralsario.MidFestival
 
             MessageBox.Instance.Show("示例工作室", "上传成功", 2f, delegate
                 {
-                    curreatepwdStatus   =   CreatrpwdStatus.Normal;
+                    curcreatepwdStatus   =   CreatepwdStatus.Normal;
                 });
         }
 
@@ -225,7 +225,7 @@ namespace Ralsario.MidFestival
         /// Asks the server for an unused word and writes it into the input box when the coroutine
         /// delivers it.
         /// </summary>
-        private void   OnClick_CreaterodomCNWord()
+        private void   OnClick_CreaterandomCNWord()
         {
             MidFestivalFilehelper.Instance.Getnorepeatwordwithserver();
 
@@ -256,7 +256,7 @@ namespace Ralsario.MidFestival
                         MessageBoxConfirm.Instance.Show("口令已经存在，是否生成随机口令", "是", "否",
                             delegate
                             {
-                                OnClick_CreaterodomCNWord();
+                                OnClick_CreaterandomCNWord();
                             }, delegate
                             {
                                 MessageBoxInputfield.Instance.SetInputboxstr(string.Empty);
@@ -275,7 +275,7 @@ namespace Ralsario.MidFestival
         /// </summary>
         private void   OnUpload(UnityAction OnStartUpload)
         {
-            if(curreatepwdStatus == CreatrpwdStatus.Upload)
+            if(curcreatepwdStatus == CreatepwdStatus.Upload)
             {
                 return;
             }
@@ -285,7 +285,7 @@ namespace Ralsario.MidFestival
                 OnStartUpload();
             }
 
-            curreatepwdStatus   =   CreatrpwdStatus.Upload;
+            curcreatepwdStatus   =   CreatepwdStatus.Upload;
 
             // 监视上传过程是否都已经完成
             StartCoroutine(Waitforfileuploaddone(OnFileuploaddone));
@@ -362,7 +362,7 @@ namespace Ralsario.MidFestival
         {
             StopAllCoroutines();
             MonoSingleton<UIManager>.Instance.Removeresource(AssetKeys.Midautumn.UIKeys.waitforuploadcanvas);
-            curreatepwdStatus   =   CreatrpwdStatus.Normal;
+            curcreatepwdStatus   =   CreatepwdStatus.Normal;
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Ralsario.MidFestival
         {
             // 上传 user data
             userdatainsertsuccess   =   false;
-            MidFestivalFilehelper.Instance.InsetData<MidTableUserData>(bmob, MidTableUserData.TANLE_NAME, userdata, delegate (CreateCallbackData rep, BmobException exp)
+            MidFestivalFilehelper.Instance.InsetData<MidTableUserData>(bmob, MidTableUserData.TABLE_NAME, userdata, delegate (CreateCallbackData rep, BmobException exp)
             {
                 if(exp != null)
                 {
@@ -387,7 +387,7 @@ namespace Ralsario.MidFestival
             });
 
             // 上传 pwd data
-            MidFestivalFilehelper.Instance.InsetData<MidTablePassword>(bmob, MidTablePassword.TANLE_NAME, pwddata, delegate(CreateCallbackData rep, BmobException exp)
+            MidFestivalFilehelper.Instance.InsetData<MidTablePassword>(bmob, MidTablePassword.TABLE_NAME, pwddata, delegate(CreateCallbackData rep, BmobException exp)
                 {
                     if(exp != null)
                     {
@@ -402,37 +402,37 @@ namespace Ralsario.MidFestival
         }
 
         /// <summary>
-        /// Toggles between Normal and Preview. isprerview is true when leaving Normal: it shows the
+        /// Toggles between Normal and Preview. ispreview is true when leaving Normal: it shows the
         /// text, hides the input box and locks the preview button.
         /// </summary>
         private void    OnClickwritepreviewbtn()
         {
             // 上传过程点击预览按钮无反应
-            if(curreatepwdStatus == CreatrpwdStatus.Upload)
+            if(curcreatepwdStatus == CreatepwdStatus.Upload)
             {
                 return;
             }
-            bool   isprerview   =   (curreatepwdStatus == CreatrpwdStatus.Normal) ? true : false;
+            bool   ispreview   =   (curcreatepwdStatus == CreatepwdStatus.Normal) ? true : false;
             if(textcontainer != null)
             {
-                textcontainer.Showtextcontainer(isprerview);
+                textcontainer.Showtextcontainer(ispreview);
             }
 
             // 输入用文本框处理
-            createpwdmaincanvasMediator.ShowInputbox(!isprerview);
-            createpwdmaincanvasMediator.Lockpreviewbtn(isprerview);
+            createpwdmaincanvasMediator.ShowInputbox(!ispreview);
+            createpwdmaincanvasMediator.Lockpreviewbtn(ispreview);
 
             // 预览状态下禁止点击预览按钮
-            if(curreatepwdStatus == CreatrpwdStatus.Normal)
+            if(curcreatepwdStatus == CreatepwdStatus.Normal)
             {
-                curreatepwdStatus   =   CreatrpwdStatus.Preview;
+                curcreatepwdStatus   =   CreatepwdStatus.Preview;
             }
-            else if(curreatepwdStatus == CreatrpwdStatus.Preview)
+            else if(curcreatepwdStatus == CreatepwdStatus.Preview)
             {
-                curreatepwdStatus   =   CreatrpwdStatus.Normal;
+                curcreatepwdStatus   =   CreatepwdStatus.Normal;
             }
 
-            if(isprerview)
+            if(ispreview)
             {
                 MessageBox.Instance.Show("示例工作室", "请扫描卡片进行预览", 2f);
             }
@@ -453,7 +453,7 @@ namespace Ralsario.MidFestival
 
         private void   OnSoundrecordclickdown()
         {
-            if(curreatepwdStatus != CreatrpwdStatus.Normal)
+            if(curcreatepwdStatus != CreatepwdStatus.Normal)
             {
                 MessageBox.Instance.Show("示例工作室", "预览模式或者上传过程无法进行录音", 3f);
                 return;
@@ -465,7 +465,7 @@ namespace Ralsario.MidFestival
 
         private void   OnSoundrecordclickup()
         {
-            if(curreatepwdStatus != CreatrpwdStatus.Normal)
+            if(curcreatepwdStatus != CreatepwdStatus.Normal)
             {
                 // 如果录音过程中，自动退出状态，则调用该函
                 return;
@@ -499,11 +499,11 @@ namespace Ralsario.MidFestival
         /// <summary>
         /// Behaviour when the card is found, per state. Upload has no case and does nothing.
         /// </summary>
-        private void    OnFoundcreatepwdmodelStatusAction(CreatrpwdStatus status)
+        private void    OnFoundcreatepwdmodelStatusAction(CreatepwdStatus status)
         {
             switch(status)
             {
-                case   CreatrpwdStatus.Normal:
+                case   CreatepwdStatus.Normal:
                 {
                     if(textcontainer != null)
                     {
@@ -511,7 +511,7 @@ namespace Ralsario.MidFestival
                     }
                     break;
                 }
-                case   CreatrpwdStatus.Preview:
+                case   CreatepwdStatus.Preview:
                 {
                     // 录音数据预览
                     if(curcreatepwdAudioclip == null)
@@ -575,7 +575,7 @@ namespace Ralsario.MidFestival
         public   void   OnLost()
         {
             // 上传过程中不应该丢失跟踪
-            if(curreatepwdStatus == CreatrpwdStatus.Upload)
+            if(curcreatepwdStatus == CreatepwdStatus.Upload)
             {
                 return;
             }
@@ -600,18 +600,18 @@ namespace Ralsario.MidFestival
             // 更该transform
             createpwdCanvas.GetComponent<MidFestivalModelbase>().SetLosttransform();
 
-            OnLostcreatepwdmodelStatusAction(curreatepwdStatus);
+            OnLostcreatepwdmodelStatusAction(curcreatepwdStatus);
         }
 
-        private void    OnLostcreatepwdmodelStatusAction(CreatrpwdStatus status)
+        private void    OnLostcreatepwdmodelStatusAction(CreatepwdStatus status)
         {
             switch(status)
             {
-                case CreatrpwdStatus.Normal:
+                case CreatepwdStatus.Normal:
                 {
                     break;
                 }
-                case   CreatrpwdStatus.Preview:
+                case   CreatepwdStatus.Preview:
                 {
                     // 预览值修正到渲染面板
                     if(textcontainer != null)
@@ -623,7 +623,7 @@ namespace Ralsario.MidFestival
             }
         }
 
-        public   enum  CreatrpwdStatus
+        public   enum  CreatepwdStatus
         { 
             Normal = 0, 
             Preview, 
