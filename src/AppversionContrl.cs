@@ -147,7 +147,7 @@ public class AppversionContrl : MonoBehaviour
                 string versionfromurl = www.text;
 
                 // Example: local "1.2" and server "1.2\n" match after Trim, and no update is needed.
-                bool issameVersion = versionfromurl.Trim().Equals(version) ? true : false;
+                bool issameVersion = versionfromurl.Trim().Equals(version);
 
                 if (!issameVersion)
                 {

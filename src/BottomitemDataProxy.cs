@@ -30,31 +30,26 @@ public class BottomitemDataProxy : Proxy
     /// </summary>
     public int Getarcount()
     {
-        BottomitemData itemdata = Data as BottomitemData;
-        return itemdata.Getarfreeitems().Count;
+        return Model.Getarfreeitems().Count;
     }
 
     public int Getproductcount()
     {
-        BottomitemData itemdata = Data as BottomitemData;
-        return itemdata.Getproductitems().Count;
+        return Model.Getproductitems().Count;
     }
 
     public int Getvrcount()
     {
-        BottomitemData itemdata = Data as BottomitemData;
-        return itemdata.Getvrproductitems().Count;
+        return Model.Getvrproductitems().Count;
     }
 
     public int Getenterprisecount()
     {
-        BottomitemData itemdata = Data as BottomitemData;
-        return itemdata.Getenterpriseitems().Count;
+        return Model.Getenterpriseitems().Count;
     }
 
     public int Gettechniquecount()
     {
-        BottomitemData itemdata = Data as BottomitemData;
-        return itemdata.Gettechniqueitems().Count;
+        return Model.Gettechniqueitems().Count;
     }
 }

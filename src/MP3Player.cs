@@ -60,8 +60,7 @@ public class MP3Player : MyPlayer<AudioSource>
         {
             return;
         }
-        var state = player.mute;
-        player.mute = !state;
+        player.mute = !player.mute;
     }
 
     /// <summary>

@@ -13,8 +13,7 @@ public class MP4Player : MyPlayer<MediaPlayerCtrl>
 
     public void Init(string videoname)
     {
-        var path = videoname;
-        path = "file://" + Global.Instance.GetPathroot()+ "/" + path;
+        var path = "file://" + Global.Instance.GetPathroot()+ "/" + videoname;
         player = GetComponent<MediaPlayerCtrl>();
         player.m_bLoop = beloop;
         // OnEnd is hooked only if it is set before Init. The lambda reads it when the video ends,

@@ -41,7 +41,7 @@ public class MainFacade:Facade{
     }
 
     public void Start() {
-        MainbtnsPanel panel = MonoSingleton<MainbtnsPanel>.Instance as MainbtnsPanel;
+        MainbtnsPanel panel = MonoSingleton<MainbtnsPanel>.Instance;
         // The MainbtnsPanel singleton travels as the notification body.
         SendNotification(MsgKeys.CommandMsg.startcmd, panel);
     }

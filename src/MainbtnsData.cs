@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class MainbtnsData : MonoSingleton<MainbtnsData> {
 
-    public MainBTNStatus curMainbtnstatus = new MainBTNStatus();
+    public MainBTNStatus curMainbtnstatus = MainBTNStatus.Show;
 
     public Sprite arfree;
     public Sprite arfreelock;

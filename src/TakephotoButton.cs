@@ -15,7 +15,6 @@ public class TakephotoButton : MonoBehaviour {
 	private void Start() {
 		canvas = GetCanvas(transform);
 		button = GetComponent<Button>();
-		RectTransform tt = GetComponent<RectTransform>();
 		button.onClick.AddListener(OnClick_takephoto);
 		InitRect();
 	}

@@ -199,9 +199,8 @@ public class TeldavexController : MonoSingleton<TeldavexController>
         {
             // The container prefab name is the marker name plus "container", and the video path is
             // the marker name plus the platform suffix.
-            string videocontainername = curmarkname + "container"; ;
-            string n = "prefabs/Model/teldavex/videos/" + videocontainername;
-            MonoSingleton<ModelManager>.Instance.Addresource(n);
+            string videocontainername = curmarkname + "container";
+            MonoSingleton<ModelManager>.Instance.Addresource("prefabs/Model/teldavex/videos/" + videocontainername);
             //播放
             MP4Player mp4 = MonoSingleton<ModelManager>.Instance.Getresource(videocontainername).GetComponent<MP4Player>();
             mp4.GetComponent<MeshRenderer>().enabled = false;
@@ -209,8 +208,7 @@ public class TeldavexController : MonoSingleton<TeldavexController>
             videoendexcute = true;
             mp4.beloop = false;
             mp4.OnEnd = OnVideoEnd;
-            string v = rootfolder + "/videos/show/" + curmarkname + videosuffix;
-            mp4.Init(v);
+            mp4.Init(rootfolder + "/videos/show/" + curmarkname + videosuffix);
             mp4.Play();
             mp4.gameObject.AddComponent<GulingvideoContainer>();
             curInfo.mp4 = mp4;
@@ -263,8 +261,7 @@ public class TeldavexController : MonoSingleton<TeldavexController>
         {
             // The lost camera, ray checks and gesture manager are created lazily on the first loss
             // and reused afterwards.
-            string n = "prefabs/Model/common/camera/" + AssetKeys.CommonKeys.ModelKeys.lostcamera;
-            MonoSingleton<ModelManager>.Instance.Addresource(n);
+            MonoSingleton<ModelManager>.Instance.Addresource("prefabs/Model/common/camera/" + AssetKeys.CommonKeys.ModelKeys.lostcamera);
             lostcamera = MonoSingleton<ModelManager>.Instance.Getresource(AssetKeys.CommonKeys.ModelKeys.lostcamera).GetComponent<CommonLostcamera>();
             int depth = (int)Camera.main.depth;
             lostcamera.SetCamerapos(new Vector3(200, 0, -3));

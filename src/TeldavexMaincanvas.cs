@@ -49,7 +49,7 @@ public class TeldavexMaincanvas : MonoBehaviour
             {
                 // The back button loads scenes/main with the 2D loading screen.
                 NoMonoSingleton<ZJUtility>.Instance.CutScene_Unsynchno("scenes/main", SceneloadingController.LoadingTYPE.twoD);
-            }); ;
+            });
     }
 
     void OnClick_gongyishebtn()

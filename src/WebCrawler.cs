@@ -12,10 +12,8 @@ public class WebCrawler
     /// <param name="network_state_action">网络回调方法</param>
     public void Execute(Action<bool> network_state_action)
     {
-        var flag = false;
-
         // This only reports whether a network is available, not whether a server answers.
-        flag =  Application.internetReachability == NetworkReachability.NotReachable ? false : true;
+        var flag = Application.internetReachability != NetworkReachability.NotReachable;
 
         network_state_action?.Invoke(flag);
     }

@@ -81,8 +81,6 @@ public class SinglePackageUIMediatorBase : Mediator, IMediator
         assetpath = assetrootpath + "/" + ringassetrelativepath + "/" + ringassetname;
 
         Sprite ringsprite = MonoSingleton<LoaderCtrl>.Instance.GetAsset<Sprite>(assetpath, false);
-        assetpath = string.Empty;
-        assetpath = null;
         View.Setintroduce(ringsprite, introducesprite);
     }
     public void OnClick_Closeintroduce()

@@ -284,7 +284,6 @@ namespace Ralsario.Freetrail
         /// <returns></returns>
         bool IsClickEffect(string bottomitemname)
         {
-            bool result = false;
             foreach (var item in effectname)
             {
                 if (item.Equals(bottomitemname))
@@ -292,11 +291,10 @@ namespace Ralsario.Freetrail
                     // The stored resource name uses the same prefix as models, e.g. "blackhole"
                     // becomes "prefabsmodelfreetrialblackhole".
                     cureffectname = abmodelnameprefix + bottomitemname;
-                    result = true;
-                    return result;
+                    return true;
                 }
             }
-            return result;
+            return false;
         }
 
         /// <summary>
@@ -308,7 +306,7 @@ namespace Ralsario.Freetrail
             // resources but does not null these fields.
             if (freeContentroot == null)
             {
-                 freeContentroot = GameObject.Find("Free Content").gameObject;
+                 freeContentroot = GameObject.Find("Free Content");
             }
             //摄像机
             if (lostCamera == null)
@@ -323,8 +321,7 @@ namespace Ralsario.Freetrail
                 raycheck = new GameObject("raycheck").AddComponent<RayCheck>();
             }
             // Raycasts must use the orbit camera, not the AR camera (a new one after Clearmodel).
-            Camera cur = lostCamera.GetComponent<Camera>();
-            raycheck.InitCamera(cur);
+            raycheck.InitCamera(lostCamera.GetComponent<Camera>());
             if (freetrialCanvas == null)
             {
                 MonoSingleton<UIManager>.Instance.Addresource("prefabs/UI/lobby/freetrial/" + AssetKeys.Freetrial.UIKeys.freetrial, freeContentroot.transform, true);

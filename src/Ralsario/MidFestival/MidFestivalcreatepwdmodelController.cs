@@ -412,7 +412,7 @@ namespace Ralsario.MidFestival
             {
                 return;
             }
-            bool   ispreview   =   (curcreatepwdStatus == CreatepwdStatus.Normal) ? true : false;
+            bool   ispreview   =   curcreatepwdStatus == CreatepwdStatus.Normal;
             if(textcontainer != null)
             {
                 textcontainer.Showtextcontainer(ispreview);

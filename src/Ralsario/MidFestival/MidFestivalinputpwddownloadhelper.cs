@@ -106,11 +106,7 @@ namespace Ralsario.MidFestival
 
         private  string GetPlatformpath()
         {
-            string rootPath = string.Empty;
-
-            rootPath = Global.Instance.GetPathroot()  + "/midfestival";
-
-            return rootPath;
+            return Global.Instance.GetPathroot()  + "/midfestival";
         }
 
      
